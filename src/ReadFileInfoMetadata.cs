@@ -40,12 +40,12 @@ namespace ModernView
             get { return fileInfoList; }
         }
         /// <summary>
-        /// Reads whatever ReadType selects; any value other than Metadata or FileInfo reads both
+        /// Reads whatever ReadType selects; any value other than MetaData or FileInfo reads both
         /// lists.
         /// </summary>
         public void Run()
         {
-            if (ReadType == EnumReaderFileMetaData.Metadata)
+            if (ReadType == EnumReaderFileMetaData.MetaData)
                 ReadMetadata();
             else if (ReadType == EnumReaderFileMetaData.FileInfo)
                 ReadFileInfo();

@@ -13,11 +13,6 @@ using Color = System.Drawing.Color;
 
 using BitmapData = System.Drawing.Imaging.BitmapData;
 using PixelFormat = System.Drawing.Imaging.PixelFormat;
-using BOOL = ModernView.OpenTK.Bool;
-using ModernView.OpenTK;
-using ModernView.OpenTK.Platform.Windows;
-using ModernView.OpenTK.Graphics;
-using ModernView.OpenTK.Graphics.OpenGL;
 using System.Drawing.Drawing2D;
 
 namespace ModernView

@@ -3,11 +3,11 @@ namespace ModernView;
 /// <summary>
 /// Values are explicit, so persisted settings keep their meaning; do not renumber existing members.
 /// </summary>
-public enum EnumOpenImageIndex
+public enum EnumOpenImageZoomIndex
 {
     FitInWindow = 0,
     FitInWindowLargeOnly = 1,
-    FitToWindowAtCenter = 2,
+    FitToWindowDefault = 2,
     At100Percent = 3,
     AtInstantZoom = 4,
     FitToWindowLeftBottom = 5,
@@ -16,4 +16,5 @@ public enum EnumOpenImageIndex
     FitToWindowRightTop = 8,
     ApplyViewingState = 9,
     UseLastSetting = 10,
+    FitToWindowPanorama = 11,
 }
