@@ -2577,8 +2577,8 @@ namespace ModernView
             try
             {
                 string Folder = Assembly.GetExecutingAssembly().Location;
-                Folder = Folder.Substring(0, Folder.LastIndexOf("\\"));
-                string HelpFile = Folder + "\\ModernView Help.html";
+                Folder = Path.GetDirectoryName(Folder);
+                string HelpFile = Path.Combine(Folder, "ModernView Help.html");
 
                 if (File.Exists(HelpFile))
                     Process.Start(HelpFile);
