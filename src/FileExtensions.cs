@@ -177,8 +177,8 @@ namespace ModernView
     }
 
     /// <summary>
-    /// Builds an open-dialog pattern such as "*.JPG;*.JPEG". It returns an empty string for an
-    /// unknown value.
+    /// Builds an open-dialog pattern such as "*.JPG;*.jpg;*.JPEG;*.jpeg" (both cases, for file
+    /// systems that match case sensitively). It returns an empty string for an unknown value.
     /// </summary>
     public static string ExtensionsToDialogFilter(EnumImageExtensions knownExtension)
     {
@@ -213,7 +213,7 @@ namespace ModernView
       {
         if (filter != string.Empty)
           filter += ";";
-        filter += "*" + extension;
+        filter += "*" + extension + ";*" + extension.ToLowerInvariant();
       }
 
       return filter;

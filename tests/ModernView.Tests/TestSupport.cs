@@ -82,18 +82,33 @@ namespace ModernView.Tests
             throw new MissingMethodException(target.GetType().Name, method);
         }
 
-        /// <summary>Runs the action on a fresh STA thread and rethrows what it threw.</summary>
+        // One UI thread for all tests: Mono's WindowsFormsSynchronizationContext posts to a control
+        // made on the first UI thread, so a BackgroundWorker's completion never reaches a later one.
+        static readonly System.Collections.Concurrent.BlockingCollection<Action> uiQueue = new System.Collections.Concurrent.BlockingCollection<Action>();
+        static Thread uiThread;
+
+        /// <summary>Runs the action on the tests' single STA thread and rethrows what it threw.</summary>
         public static void OnUiThread(Action action)
         {
+            lock (uiQueue)
+                if (uiThread == null)
+                {
+                    uiThread = new Thread(() => { foreach (Action a in uiQueue.GetConsumingEnumerable()) a(); });
+                    uiThread.IsBackground = true;
+                    uiThread.SetApartmentState(ApartmentState.STA);
+                    uiThread.Start();
+                }
             Exception error = null;
-            Thread thread = new Thread(() =>
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
             {
-                try { action(); }
-                catch (Exception e) { error = e; }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+                uiQueue.Add(() =>
+                {
+                    try { action(); }
+                    catch (Exception e) { error = e; }
+                    finally { done.Set(); }
+                });
+                done.Wait();
+            }
             if (error != null)
                 throw new Exception("UI thread failed", error);
         }
