@@ -619,7 +619,8 @@ namespace ModernView
                 {
                     case 1: delay = (int)item.Value[curFrameIndex]; break;
                     case 3: delay = (int)BitConverter.ToInt16(item.Value, curFrameIndex * 2); break;
-                    case 4: delay = (int)BitConverter.ToInt32(item.Value, curFrameIndex * 4); break;
+                    // libgdiplus holds only the active frame's delay, GDI+ one delay per frame.
+                    case 4: delay = (int)BitConverter.ToInt32(item.Value, item.Len == 4 ? 0 : curFrameIndex * 4); break;
                     case 7: delay = (int)BitConverter.ToInt32(item.Value, curFrameIndex * 4); break;
                     default: return delay; // No valid time format found
                 }   

@@ -253,12 +253,17 @@ namespace ModernView
 
     /// <summary>
     /// Returns true only when the entry was newly added to loadedList. A single frame image that
-    /// already has its bitmap is reused as is. Multi frame images are always rebuilt so the stored
-    /// frame number is applied.
+    /// already has its bitmap is reused as is, unless its file was written since it was last
+    /// accessed. Multi frame images are always rebuilt so the stored frame number is applied.
     /// </summary>
     private bool GetOrLoadImageFile(ref TexImg texImg)
     {
       bool flag = false;
+      if (texImg.FileHasChanged(texImg.AccessTime.ToUniversalTime()))
+      {
+        texImg.ReleaseImage();
+        texImg.UnloadPow2Bitmap();
+      }
       texImg.RefreshAccessTime();
       if (texImg.IsSingleFrame && texImg.HasPow2Bitmap)
         return flag;
