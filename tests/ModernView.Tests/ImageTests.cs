@@ -95,25 +95,7 @@ namespace ModernView.Tests
             finally { settings[name] = old; }
         }
 
-        /// <summary>
-        /// Closes the vertical sync error box that a start shows on Xvfb, as the user does; while it is
-        /// open the window is disabled.
-        /// </summary>
-        static void CloseErrorBox(MainForm form)
-        {
-            PumpUntil(() => !form.Enabled, 3000);
-            foreach (Form box in new List<Form>(Application.OpenForms.Cast<Form>()))
-                if (box.GetType().Name == "MessageBoxForm")
-                    box.Invoke(new Action(box.Close));
-            PumpUntil(() => form.Enabled, 3000);
-        }
 
-        static void Key(MainForm form, Keys key)
-        {
-            Call(View(form), "OnPreviewKeyDown", new PreviewKeyDownEventArgs(key));
-            Call(View(form), "OnKeyUp", new KeyEventArgs(key));
-            PumpUntil(() => !IsLoading(form), 5000);
-        }
 
         // ---- Job 6: view an image ----
 
@@ -276,8 +258,6 @@ namespace ModernView.Tests
                 Assert.True(shown.IsAnimated);
                 Timer timer = Get<Timer>(form, "playTimer");
                 Assert.True(PumpUntil(() => shown.FrameNumber != 0, 3000));   // plays on its own
-                CloseErrorBox(form);
-
                 View(form).DoActions(Actions.TogglePlayImages, EnumZoomMode.Disable);
                 Assert.False(timer.Enabled);
                 int frame = shown.FrameNumber;

@@ -142,6 +142,7 @@ namespace ModernView.Tests
                 {
                     form.Show();
                     PumpUntil(() => Get<bool>(form, "isReady") && !IsLoading(form));
+                    CloseErrorBox(form);
                     body(form);
                 }
                 finally
@@ -150,6 +151,29 @@ namespace ModernView.Tests
                     form.Dispose();
                 }
             });
+        }
+
+        /// <summary>
+        /// Closes the vertical sync error box that each start shows on Xvfb, as a user would: while
+        /// it is open the window is disabled, and scroll bar updates can hang the UI thread.
+        /// </summary>
+        static void CloseErrorBox(MainForm form)
+        {
+            PumpUntil(() => !form.Enabled, 3000);
+            foreach (Form box in new System.Collections.Generic.List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                if (box.GetType().Name == "MessageBoxForm")
+                    box.Invoke(new Action(box.Close));
+            PumpUntil(() => form.Enabled, 3000);
+        }
+
+        /// <summary>A key press as the view receives it.</summary>
+        public static void Key(MainForm form, Keys key)
+        {
+            Call(View(form), "OnPreviewKeyDown", new PreviewKeyDownEventArgs(key));
+            Call(View(form), "OnKeyUp", new KeyEventArgs(key));
+            PumpUntil(() => false, 150);
+            PumpUntil(() => !IsLoading(form));
+            PumpUntil(() => false, 150);
         }
 
         public static bool IsLoading(MainForm form)
