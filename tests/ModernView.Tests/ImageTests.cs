@@ -44,12 +44,13 @@ namespace ModernView.Tests
 
         /// <summary>
         /// A 40 x 30 JPEG with an Exif block: the orientation and, when given, the title
-        /// (ImageDescription), artist, date taken and user comment. Texts must be 4 characters or longer.
+        /// (ImageDescription), artist, date taken, user comment and rating. Texts must be 4 characters or longer.
         /// </summary>
-        static string MakeExifJpeg(string dir, string name, int orientation, string title = null, string artist = null, string date = null, string comment = null)
+        internal static string MakeExifJpeg(string dir, string name, int orientation, string title = null, string artist = null, string date = null, string comment = null, int rating = -1)
         {
             string path = MakeImage(dir, name, 40, 30, Color.Gray);
             var ifd0 = new List<(int tag, int type, byte[] value)> { (0x112, 3, BitConverter.GetBytes((short)orientation)) };
+            if (rating >= 0) ifd0.Add((0x4746, 3, BitConverter.GetBytes((short)rating)));
             var exif = new List<(int tag, int type, byte[] value)>();
             if (title != null) ifd0.Add((0x10E, 2, Encoding.ASCII.GetBytes(title + "\0")));
             if (artist != null) ifd0.Add((0x13B, 2, Encoding.ASCII.GetBytes(artist + "\0")));
@@ -86,7 +87,7 @@ namespace ModernView.Tests
             return path;
         }
 
-        static void WithSetting(string name, object value, Action body)
+        internal static void WithSetting(string name, object value, Action body)
         {
             var settings = (SettingsBase)typeof(MainForm).Assembly.GetType("ModernView.Properties.Settings").GetProperty("Default").GetValue(null);
             object old = settings[name];
