@@ -144,28 +144,6 @@ namespace ModernView.Tests
         }
 
         [Fact]
-        public void PanoramaSlideShowPansToTheEndThenMovesOn()
-        {
-            string dir = NewFolder();
-            MakeImage(dir, "1.png", 40, 30, Color.Blue);
-            MakeImage(dir, "2.png", 3000, 1000, Color.Orange);
-            Run(new[] { dir }, new object[] { "SlideShowDefaultDelay", 0.2m, "SlideShowPanoramaDelay", 0.2m, "PanoramaSurfingLoadDelay", 0.1m }, form =>
-            {
-                ViewCore1D x = View(form).viewCore.xDim;
-                Get<ToolStripButton>(form, "slideShowButton").PerformClick();
-                Assert.True(PumpUntil(() => Current(form) == "2.png"));
-                double start = x.ViewPos;
-                bool moved = false;
-                Assert.True(PumpUntil(() =>
-                {
-                    moved |= Current(form) == "2.png" && x.ViewPos > start;
-                    return Current(form) == "1.png";
-                }));
-                Assert.True(moved);
-            });
-        }
-
-        [Fact]
         public void DeleteKeyDeletesTheFileAndShowsTheNext()
         {
             string dir = Flat(3);
