@@ -889,7 +889,7 @@ namespace ModernView.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("1")]
+        [global::System.Configuration.DefaultSettingValueAttribute("0")]
         public int DeleteFileOptionIndex {
             get {
                 return ((int)(this["DeleteFileOptionIndex"]));
