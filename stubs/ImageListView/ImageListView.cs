@@ -254,9 +254,11 @@ namespace Manina.Windows.Forms
                     Image source = image;
                     if (this.useEmbeddedThumbnails == UseEmbeddedThumbnails.Always && Array.IndexOf(image.PropertyIdList, 0x501B) >= 0)
                         source = Image.FromStream(new MemoryStream(image.GetPropertyItem(0x501B).Value));
+                    // libgdiplus hands a JPEG's tags over in the file's byte order ("II" or "MM"); an
+                    // orientation (1 to 8) has one byte 0 in either order, so the two are or-ed.
                     int orientation = 1;
                     if (this.autoRotateThumbnails && Array.IndexOf(image.PropertyIdList, 0x0112) >= 0)
-                        orientation = BitConverter.ToUInt16(image.GetPropertyItem(0x0112).Value, 0);
+                        orientation = image.GetPropertyItem(0x0112).Value[0] | image.GetPropertyItem(0x0112).Value[1];
                     bool turned = orientation >= 5 && orientation <= 8;
                     Size box = turned ? new Size(this.thumbnailSize.Height, this.thumbnailSize.Width) : this.thumbnailSize;
                     float scale = Math.Min(1f, Math.Min((float)box.Width / source.Width, (float)box.Height / source.Height));

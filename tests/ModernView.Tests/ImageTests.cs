@@ -45,34 +45,41 @@ namespace ModernView.Tests
         /// <summary>
         /// A 40 x 30 JPEG with an Exif block: the orientation and, when given, the title
         /// (ImageDescription), artist, date taken, user comment and rating. Texts must be 4 characters or longer.
+        /// The block is in Intel byte order, or in Motorola order when asked.
         /// </summary>
-        internal static string MakeExifJpeg(string dir, string name, int orientation, string title = null, string artist = null, string date = null, string comment = null, int rating = -1)
+        internal static string MakeExifJpeg(string dir, string name, int orientation, string title = null, string artist = null, string date = null, string comment = null, int rating = -1, bool motorola = false)
         {
+            byte[] N(int value, int size)
+            {
+                byte[] bytes = BitConverter.GetBytes(value).Take(size).ToArray();
+                if (motorola) Array.Reverse(bytes);
+                return bytes;
+            }
             string path = MakeImage(dir, name, 40, 30, Color.Gray);
-            var ifd0 = new List<(int tag, int type, byte[] value)> { (0x112, 3, BitConverter.GetBytes((short)orientation)) };
-            if (rating >= 0) ifd0.Add((0x4746, 3, BitConverter.GetBytes((short)rating)));
+            var ifd0 = new List<(int tag, int type, byte[] value)> { (0x112, 3, N(orientation, 2)) };
+            if (rating >= 0) ifd0.Add((0x4746, 3, N(rating, 2)));
             var exif = new List<(int tag, int type, byte[] value)>();
             if (title != null) ifd0.Add((0x10E, 2, Encoding.ASCII.GetBytes(title + "\0")));
             if (artist != null) ifd0.Add((0x13B, 2, Encoding.ASCII.GetBytes(artist + "\0")));
             if (date != null) exif.Add((0x9003, 2, Encoding.ASCII.GetBytes(date + "\0")));
             if (comment != null) exif.Add((0x9286, 7, Encoding.ASCII.GetBytes("ASCII\0\0\0" + comment)));
             int exifAt = 8 + 6 + 12 * (ifd0.Count + (exif.Count > 0 ? 1 : 0));
-            if (exif.Count > 0) ifd0.Add((0x8769, 4, BitConverter.GetBytes(exifAt)));
+            if (exif.Count > 0) ifd0.Add((0x8769, 4, N(exifAt, 4)));
             ifd0.Sort((x, y) => x.tag.CompareTo(y.tag));
             int dataAt = exifAt + (exif.Count > 0 ? 6 + 12 * exif.Count : 0);
             MemoryStream block = new MemoryStream(), data = new MemoryStream();
             BinaryWriter w = new BinaryWriter(block);
-            w.Write(Encoding.ASCII.GetBytes("Exif\0\0II*\0"));
-            w.Write(8);
+            w.Write(Encoding.ASCII.GetBytes(motorola ? "Exif\0\0MM\0*" : "Exif\0\0II*\0"));
+            w.Write(N(8, 4));
             foreach (var ifd in new[] { ifd0, exif })
             {
                 if (ifd.Count == 0) continue;
-                w.Write((short)ifd.Count);
+                w.Write(N(ifd.Count, 2));
                 foreach (var e in ifd)
                 {
-                    w.Write((short)e.tag); w.Write((short)e.type); w.Write(e.value.Length / (e.type == 3 ? 2 : e.type == 4 ? 4 : 1));
+                    w.Write(N(e.tag, 2)); w.Write(N(e.type, 2)); w.Write(N(e.value.Length / (e.type == 3 ? 2 : e.type == 4 ? 4 : 1), 4));
                     if (e.value.Length <= 4) { w.Write(e.value); w.Write(new byte[4 - e.value.Length]); }
-                    else { w.Write(dataAt + (int)data.Length); data.Write(e.value, 0, e.value.Length); }
+                    else { w.Write(N(dataAt + (int)data.Length, 4)); data.Write(e.value, 0, e.value.Length); }
                 }
                 w.Write(0);
             }
@@ -298,15 +305,20 @@ namespace ModernView.Tests
         }
 
         [Theory]
-        [InlineData(true, 90, "30 x 40")]
-        [InlineData(false, 0, "40 x 30")]
-        public void ExifOrientationTurnsTheImageWhenSet(bool rotateByExif, int expectedAngle, string size)
+        [InlineData(true, false, 90, "30 x 40")]
+        [InlineData(true, true, 90, "30 x 40")]
+        [InlineData(false, false, 0, "40 x 30")]
+        public void ExifOrientationTurnsTheImageAndItsThumbnailWhenSet(bool rotateByExif, bool motorola, int expectedAngle, string size)
         {
-            string path = MakeExifJpeg(NewFolder(), "o.jpg", 6);
+            string path = MakeExifJpeg(NewFolder(), "o.jpg", 6, motorola: motorola);
             WithSetting("RotateByExifOrientation", rotateByExif, () => WithMainForm(new[] { path }, form =>
             {
                 Assert.Equal(expectedAngle, Get<int>(View(form), "rotateAngle") % 360);
                 Assert.Equal(size, Status(form, "sizeImg"));
+                Manina.Windows.Forms.ImageListView thumbs = Get<Manina.Windows.Forms.ImageListView>(form, "thumbListView");
+                PumpUntil(() => thumbs.Items.Count == 1);
+                Image thumb = (Image)Call(thumbs, "GetThumb", thumbs.Items[0]);
+                Assert.Equal(rotateByExif, thumb.Height > thumb.Width);
             }));
         }
 
@@ -397,6 +409,7 @@ namespace ModernView.Tests
                 Do(form, Actions.NextFile);
                 Do(form, Actions.NextFile);
                 Assert.Same(list[2], Files(form).CurrentFile);
+                PumpUntil(() => !IsLoading(form) && list[3].HasPow2Bitmap && !list[0].HasPow2Bitmap);
                 Assert.Equal(new[] { false, true, true, true, false, false }, list.ConvertAll(t => t.HasPow2Bitmap).ToArray());
                 Assert.Equal(3, Files(form).LoadedFileCount);
             });
