@@ -144,6 +144,23 @@ namespace ModernView.Tests
         }
 
         [Fact]
+        public void PanoramaSlideShowPansToTheEndThenMovesOn()
+        {
+            string dir = NewFolder();
+            MakeImage(dir, "1.png", 40, 30, Color.Blue);
+            MakeImage(dir, "2.png", 3000, 1000, Color.Orange);
+            Run(new[] { dir }, new object[] { "SlideShowDefaultDelay", 0.2m, "SlideShowPanoramaDelay", 0.2m, "PanoramaSurfingLoadDelay", 0.1m }, form =>
+            {
+                // Each frame drawn while the panorama is shown records where the view stands.
+                ViewCore1D x = View(form).viewCore.xDim;
+                var positions = new HashSet<double>();
+                View(form).Paint += (sender, e) => { if (Current(form) == "2.png") positions.Add(x.ViewPos); };
+                Get<ToolStripButton>(form, "slideShowButton").PerformClick();
+                Assert.True(PumpUntil(() => positions.Count > 2 && Current(form) == "1.png", 60000));
+            });
+        }
+
+        [Fact]
         public void DeleteKeyDeletesTheFileAndShowsTheNext()
         {
             string dir = Flat(3);
