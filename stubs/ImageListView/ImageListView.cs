@@ -258,7 +258,10 @@ namespace Manina.Windows.Forms
                     // orientation (1 to 8) has one byte 0 in either order, so the two are or-ed.
                     int orientation = 1;
                     if (this.autoRotateThumbnails && Array.IndexOf(image.PropertyIdList, 0x0112) >= 0)
-                        orientation = image.GetPropertyItem(0x0112).Value[0] | image.GetPropertyItem(0x0112).Value[1];
+                    {
+                        byte[] value = image.GetPropertyItem(0x0112).Value;
+                        orientation = value[0] | value[1];
+                    }
                     bool turned = orientation >= 5 && orientation <= 8;
                     Size box = turned ? new Size(this.thumbnailSize.Height, this.thumbnailSize.Width) : this.thumbnailSize;
                     float scale = Math.Min(1f, Math.Min((float)box.Width / source.Width, (float)box.Height / source.Height));
