@@ -46,7 +46,7 @@ public partial class ConfigForm : System.Windows.Forms.Form {
         try {
             ApplySettings();
         } catch {
-            Debugger.Break(); // should not occur
+            if (Debugger.IsAttached) Debugger.Break(); // should not occur
             RestoreSettings(false);
         }
         init = false;
@@ -390,8 +390,8 @@ public partial class ConfigForm : System.Windows.Forms.Form {
 
     #region AboutButton
     private void aboutButton_Click(object sender, System.EventArgs e) {
-        AboutBox d = new AboutBox();
-        d.ShowDialog();
+        using (AboutBox d = new AboutBox())
+            d.ShowDialog();
     }
     #endregion
 

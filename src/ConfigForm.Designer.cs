@@ -665,7 +665,7 @@ namespace ModernView
             // 
             // fullscreenPopupHitsize
             // 
-            this.fullscreenPopupHitsize.ImeMode = System.Windows.Forms.ImeMode.Katakana;
+            this.fullscreenPopupHitsize.ImeMode = System.Windows.Forms.ImeMode.Disable;
             this.fullscreenPopupHitsize.Increment = new decimal(new int[] { 2, 0, 0, 0 });
             this.fullscreenPopupHitsize.Location = new System.Drawing.Point(6, 130);
             this.fullscreenPopupHitsize.Maximum = new decimal(new int[] { 200, 0, 0, 0 });

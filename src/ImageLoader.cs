@@ -105,7 +105,7 @@ namespace ModernView
         /// </summary>
         public void ReleaseImage()
         {
-            if (HasImage)
+            if (HasImage || streamWpf != null)
             {
                 if (imgBmp != null)
                     imgBmp.Dispose();
@@ -234,7 +234,8 @@ namespace ModernView
                 {                    
                     case EnumImageSource.Icon:
                         // Bitmap equiv of GDI ExtractIconEx, use max available size
-                        imgBmp = new Icon(loadFullName, 256, 256).ToBitmap();
+                        using (Icon icon = new Icon(loadFullName, 256, 256))
+                            imgBmp = icon.ToBitmap();
                         break;
 
                     case EnumImageSource.WpfFile:

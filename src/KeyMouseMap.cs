@@ -560,7 +560,7 @@ namespace ModernView
                 else
                 {
                     // neither same key nor slideshow/surfing, unlock anything
-                    if (IsSlideShowLocked == false)
+                    if (IsSlideShowLocked == false && IsPanoramaSurfingLocked == false)
                     {
                         actions = keyMap[lockedIndex].onKeyUp;
                         lockedIndex = NoActionIndex;
@@ -568,9 +568,7 @@ namespace ModernView
                     }
                 }
             }
-            // This assignment clears only the local variable. The field is cleared by the field
-            // assignments after it, below.
-            keyCode = System.Windows.Forms.Keys.None;
+            this.keyCode = System.Windows.Forms.Keys.None;
             keyModifier = System.Windows.Forms.Keys.None;
             // Every release ends the hold, so the next KeyDown counts as a first press.
             keyCodeIsPressed = false;

@@ -1864,7 +1864,7 @@ namespace ModernView
                 }
                 if (fileBmpTex.exifInfo != null)
                 {
-                    bool flag2 = false;
+                    bool flag2 = fileBmpTex.exifInfo.Title == null;
                     if ((fileBmpTex.exifInfo.ImageDescription != null) && (fileBmpTex.exifInfo.Title != null))
                         flag2 = fileBmpTex.exifInfo.ImageDescription.Length > fileBmpTex.exifInfo.Title.Length;
                     if ((fileBmpTex.exifInfo.ImageDescription != null) && (flag2 != false))
@@ -2835,14 +2835,17 @@ namespace ModernView
                             if (this.openGLView.FullScreenMode)
                                 this.fullScreenForm.Enabled = false;
                             FileSystem.DeleteFile(filePath, UIOption.AllDialogs, RecycleOption.SendToRecycleBin, UICancelOption.DoNothing);
-                            if (this.openGLView.FullScreenMode)
-                                this.fullScreenForm.Enabled = true;
-                            this.Enabled = true;
                         }
                         else if (Settings.Default.DeleteFileOptionIndex == 2)
                             FileSystem.DeleteFile(filePath, UIOption.OnlyErrorDialogs, RecycleOption.SendToRecycleBin, UICancelOption.DoNothing);
                     }
                     catch { ;}
+                    finally
+                    {
+                        if (this.openGLView.FullScreenMode)
+                            this.fullScreenForm.Enabled = true;
+                        this.Enabled = true;
+                    }
                 }
             }
         }

@@ -175,10 +175,12 @@ namespace ModernView
       catch (Exception ex)
       {
         TexImg texImg1 = this.GetUnrecognized();
-        // The placeholder takes the old links, but the neighbours still point at the old entry, so
-        // walking back onto it reaches the original object.
+        // The placeholder takes the old links, and the neighbours are pointed at it, so walking
+        // back onto it reaches the entry held in texImgList.
         texImg1.nextTexImg = texImg.nextTexImg;
         texImg1.prevTexImg = texImg.prevTexImg;
+        texImg1.nextTexImg.prevTexImg = texImg1;
+        texImg1.prevTexImg.nextTexImg = texImg1;
         int index = this.texImgList.IndexOf(texImg);
         if (index != -1)
           this.texImgList[index] = texImg1;

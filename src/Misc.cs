@@ -42,7 +42,7 @@ namespace ModernView
                         break;
                     }
                 }
-                uint videoCardRAM = (uint)AdapterRAM;
+                uint videoCardRAM = (uint)(AdapterRAM ?? 0u);
                 // Integer division drops any partial megabyte, so 1610612736 bytes gives 1536.
                 videoCardRAMMegaBytes = (int)(videoCardRAM / 1024u / 1024u);
                 return videoCardRAMMegaBytes;

@@ -26,7 +26,7 @@ namespace ModernView
             this.SetStyle(ControlStyles.UserPaint, true);
             this.UpdateStyles();
 
-            if (this.DesignMode) return;
+            if (this.DesignMode || LicenseManager.UsageMode == LicenseUsageMode.Designtime) return;
 
             try
             {

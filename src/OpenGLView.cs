@@ -210,7 +210,7 @@ namespace ModernView
                 }
 
                 xPanMouseMoved = xPanMouseMoved || (xMouseDiff != 0);
-                yPanMouseMoved = xPanMouseMoved || (xMouseDiff != 0);
+                yPanMouseMoved = yPanMouseMoved || (yMouseDiff != 0);
 
                 Boolean isPanX = xPanMouseDiff != Int32.MaxValue;
                 Boolean isPanY = yPanMouseDiff != Int32.MaxValue;
@@ -256,7 +256,7 @@ namespace ModernView
                 // cleared. This stops auto-pan at the far edge.
                 if (!panoramaLoadTimerRunning && keyMouseMap.GetLockedAction == Actions.PanoramaSurfRun)
                 {
-                    if (!callPanSurfDoitX && !yPanMouseMoved)
+                    if (!callPanSurfDoitX && !xPanMouseMoved)
                     {
                         if (isPanX && !animX.IsRunning())
                         {
@@ -883,7 +883,7 @@ namespace ModernView
                     // Diff to Scrollbar Diff
                     int xOtherScrollbarSize = xDim.OtherScrollbarSize();
                     int xViewArea = this.ClientSize.Width - xOtherScrollbarSize;
-                    int availablePixels = this.ClientSize.Width - (int)(scrollbarArrowSize * 2);
+                    int availablePixels = xViewArea - (int)(scrollbarArrowSize * 2);
 
                     // Ranges
                     double xImageArea = xDim.ScaledImage;
@@ -1469,8 +1469,8 @@ namespace ModernView
 
                 if (zoomSmoothIsRunning)
                 {
-                    ApplyZoomMode(newZoom);
                     Boolean isZoomOut = (float)newZoom < (float)MyZoomFit;
+                    ApplyZoomMode(newZoom);
                     AnimXYZoom(EnumCurveSpeed.SmoothZoomIn, isZoomOut);
                 }
             }

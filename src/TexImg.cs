@@ -329,6 +329,7 @@ namespace ModernView
                     pow2TileBuffer[i, j] = tileBuffer; // [i,j]
                 }
             }
+            kByteSizeTileBuffer /= 1024;  // In kBytes
             int maxImageLine = Pad4(uTile.pow2Size * channels);
             // Holds MinTileSize rotating line buffers, so the rows past the bottom edge can be
             // taken from the last image rows.
@@ -375,28 +376,29 @@ namespace ModernView
                             System.Runtime.InteropServices.Marshal.Copy(ptr, bmpLine, 0, bmpLineLengthPad4); // 3/4 bytes per pixel, line by line
                         }
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                         if (!IsWpf)
                         {
                             Bitmap bmp = (Bitmap)CurrentImage;
                             bmp.UnlockBits(data);
                         }                        
-                        throw new Exception(e.Message); // Re-throw i.e. let UI-caller handle
+                        throw; // Re-throw i.e. let UI-caller handle
                     }
 
                     // 2) --> Mirror the last pixels of the line into the padding region
                     if (switch32bpp)
                     {
                         // k1 walks back from the line end while k2 walks forward, so the padding
-                        // mirrors the edge pixels.
+                        // mirrors the edge pixels. On a line narrower than the padding, k1 stops
+                        // at the first pixel, which then repeats.
                         for (int k1 = bmpLineLength, k2 = bmpLineLength; k2 < maxImageLinePad4; )
                         {
                             bmpLine[k2++] = bmpLine[k1 - 4];
                             bmpLine[k2++] = bmpLine[k1 - 3];
                             bmpLine[k2++] = bmpLine[k1 - 2];
                             bmpLine[k2++] = bmpLine[k1 - 1];
-                            k1 -= 4;
+                            k1 = Math.Max(k1 - 4, 4);
                         }
                     }
                     else if (switch24bpp)
@@ -406,7 +408,7 @@ namespace ModernView
                             bmpLine[k2++] = bmpLine[k1 - 3];
                             bmpLine[k2++] = bmpLine[k1 - 2];
                             bmpLine[k2++] = bmpLine[k1 - 1];
-                            k1 -= 3;
+                            k1 = Math.Max(k1 - 3, 3);
                         }
                     }
                 }

@@ -371,7 +371,7 @@ namespace ModernView
             // PanoramaToCenter has no handling here and returns no scroll.
             if (viewPosMode == EnumZoomMode.PanoramaToCenter)
             {
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
             }
             return scroll;
         }

@@ -232,7 +232,26 @@ namespace ModernView.Tests
             };
             Assert.Equal(Color.FromArgb(red.R, red.G, red.B), texel(5, 5));
             Assert.Equal(Color.FromArgb(blue.R, blue.G, blue.B), texel(30, 25));
+            Assert.Equal((uint)(tile.Length / 1024), img.GetKbSizeTileBuffer);
             Assert.False(img.HasImage);   // a single frame drops its source
+        }
+
+        /// <summary>
+        /// A line narrower than the tile's padding repeats its pixels into the padding.
+        /// </summary>
+        [Theory]
+        [InlineData("n.gif", 4)]   // GDI path
+        [InlineData("n.jpg", 3)]   // WPF path
+        public void NarrowImageFillsTheTilePadding(string name, int channels)
+        {
+            string path = MakeImage(NewFolder(), name, 6, 3, Color.Green);
+            TexImg img = new TexImg(path);
+            img.LoadFromFile();
+            img.CreatePow2Bitmap();
+            Assert.Equal(channels, img.channels);
+            byte[] tile = img.pow2TileBuffer[0, 0].texBuf;
+            for (int i = 0; i < img.uTile.pow2Size * img.channels; i++)
+                Assert.Equal(tile[i % img.channels], tile[i]);
         }
 
         // ---- Job 8: multi-frame images ----

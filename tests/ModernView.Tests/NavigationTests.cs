@@ -175,6 +175,23 @@ namespace ModernView.Tests
         }
 
         [Fact]
+        public void DeleteThatFailsGivesTheWindowBack()
+        {
+            string dir = Flat(2), locked = Path.Combine(dir, "img1.png");
+            Run(new[] { dir }, new object[] { "DeleteFileOptionIndex", 1 }, form =>
+            {
+                Process.Start("chattr", "+i " + locked).WaitForExit();   // can't be deleted
+                try
+                {
+                    Key(form, Keys.Delete);
+                    Assert.True(File.Exists(locked));
+                    Assert.True(form.Enabled);
+                }
+                finally { Process.Start("chattr", "-i " + locked).WaitForExit(); }
+            });
+        }
+
+        [Fact]
         public void DeleteOptionZeroOnlyDropsFromTheListAndTheLastFileLeavesNoList()
         {
             string dir = Flat(1);

@@ -373,6 +373,28 @@ namespace ModernView.Tests
         }
 
         [Fact]
+        public void NextFileKeyWhileSurfingKeepsSurfingOnTheNextPanorama()
+        {
+            string dir = NewFolder();
+            MakeImage(dir, "a.png", 2000, 600, Color.SteelBlue);
+            MakeImage(dir, "b.png", 2000, 600, Color.Red);
+            ImageTests.WithSetting("EnterPanoramaSurfingAfterLoading", true, () => ImageTests.WithSetting("UsePanoramaSpeedAfterLoading", true, () => WithView(new[] { dir }, (form, v) =>
+            {
+                ViewCore1D x = Dim(v, "xDim");
+                KeyMouseMap map = Get<KeyMouseMap>(v, "keyMouseMap");
+                v.Focus();
+                Key(v, Keys.P, true);
+                Key(v, Keys.P, false);
+
+                Key(v, Keys.Right, true);
+                Key(v, Keys.Right, false);
+                Assert.EndsWith("b.png", Files(form).CurrentFile.LoadFullName);
+                Assert.True(map.IsPanoramaSurfingLocked);
+                Assert.True(PumpUntil(() => x.ViewPos == x.ScaledImage - x.LargeChange * 0.5, 15000));
+            })));
+        }
+
+        [Fact]
         public void FullscreenKeyMovesTheViewToTheScreenAndBack()
         {
             WithView(Image(800, 600), (form, v) =>
@@ -396,6 +418,12 @@ namespace ModernView.Tests
                 Assert.Equal(windowed.Width, v.ClientSize.Width);
                 Assert.Equal(v.viewCore.ScaleImageInWindow(), x.ImageScale, 9);
                 Assert.False(form.fullScreenButton.Checked);
+
+                // A left double-click toggles it as well, after a key was pressed and let go.
+                Key(v, Keys.D1, true);
+                Key(v, Keys.D1, false);
+                Mouse(v, "MouseDoubleClick", MouseButtons.Left, 100, 100);
+                Assert.IsType<FullScreenForm>(v.TopLevelControl);
             });
         }
 
