@@ -373,6 +373,27 @@ namespace ModernView.Tests
         }
 
         [Fact]
+        public void PanoramaSurfingFollowsTheMouseOnceTheAutoPanHasEnded()
+        {
+            WithView(Image(300, 2500), (form, v) =>
+            {
+                ViewCore1D y = Dim(v, "yDim");
+                Mouse(v, "MouseMove", MouseButtons.None, 60, 200);
+                // Surfing down a tall panorama, with the mouse moved sideways only.
+                Call(v, "OnPreviewKeyDown", new PreviewKeyDownEventArgs(Keys.P));
+                Call(v, "OnKeyUp", new KeyEventArgs(Keys.P));
+                MoveMouse(v, 160, 200);
+                double bottom = y.ScaledImage - y.LargeChange * 0.5;
+                Assert.True(PumpUntil(() => y.ViewPos == bottom, 15000));
+                PumpUntil(() => false, 1000);
+
+                // The auto-pan has ended at the bottom, so moving the mouse up pans up.
+                MoveMouse(v, 160, 100);
+                Assert.True(PumpUntil(() => y.ViewPos < bottom, 5000));
+            });
+        }
+
+        [Fact]
         public void NextFileKeyWhileSurfingKeepsSurfingOnTheNextPanorama()
         {
             string dir = NewFolder();
@@ -535,6 +556,13 @@ namespace ModernView.Tests
             PumpUntil(() => false, 30);
             Call(v, "On" + what, new MouseEventArgs(button, what == "MouseDown" ? 1 : 0, x, y, 0));
             Settle(v);
+        }
+
+        /// <summary>A mouse move that does not wait for the view's animations.</summary>
+        static void MoveMouse(OpenGLView v, int x, int y)
+        {
+            Cursor.Position = v.PointToScreen(new Point(x, y));
+            Call(v, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, x, y, 0));
         }
 
         static void Wheel(OpenGLView v, int x, int y, int delta)
