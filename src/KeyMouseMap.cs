@@ -921,7 +921,7 @@ namespace ModernView
             {
                 if (ActionIsLocked == true)
                 {
-                    System.Diagnostics.Debugger.Break();
+                    if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                     ReleaseLockedAction();
                 }
                 lockedIndex = mapIndex;
