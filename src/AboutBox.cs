@@ -76,7 +76,7 @@ namespace ModernView
 			this.labelIcons.TabIndex = 2;
 			this.labelIcons.Text = "Icons";
 			this.versionLabel.AutoSize = true;
-			this.versionLabel.Font = new Font("Segoe UI", (float)(9), FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
+			this.versionLabel.Font = new Font("Segoe UI", 9F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
 			this.versionLabel.Location = new System.Drawing.Point(108, 12);
 			this.versionLabel.Name = "versionLabel";
 			this.versionLabel.Size = new System.Drawing.Size(62, 20);
@@ -137,7 +137,7 @@ namespace ModernView
 			this.thumbLink.TabStop = true;
 			this.thumbLink.Text = "http://code.google.com/p/imagelistview";
 			this.thumbLink.LinkClicked += new LinkLabelLinkClickedEventHandler(this.thumbLink_LinkClicked);
-			this.AutoScaleDimensions = new System.Drawing.SizeF((float)(8), (float)(20));
+			this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 20F);
 			this.AutoScaleMode = AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(393, 202);
 			this.Controls.Add(this.thumbLink);
@@ -152,7 +152,7 @@ namespace ModernView
 			this.Controls.Add(this.labelIcons);
 			this.Controls.Add(this.nuvolaLink);
 			this.Controls.Add(this.pictureBox1);
-			this.Font = new Font("Segoe UI", (float)(9), FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			this.Font = new Font("Segoe UI", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
 			this.FormBorderStyle = FormBorderStyle.FixedDialog;
 			this.Icon = ((Icon)(resources.GetObject("$this.Icon")));
 			this.KeyPreview = true;

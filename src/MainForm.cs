@@ -1019,8 +1019,7 @@ namespace ModernView
             }
 
             int thumbHeight = ConfigForm.thumbHeightList[Settings.Default.ThumbHeightIndex];
-            double size = thumbHeight * ConfigForm.thumbAspectList[Settings.Default.ThumbAspectIndex];
-            int thumbWidth = (int)Math.Round(size);
+            int thumbWidth = (int)Math.Round(thumbHeight * ConfigForm.thumbAspectList[Settings.Default.ThumbAspectIndex]);
 
             int controlWidth = 0;
             int numberColumns = 0;
@@ -1864,10 +1863,10 @@ namespace ModernView
                 }
                 if (fileBmpTex.exifInfo != null)
                 {
-                    bool flag2 = fileBmpTex.exifInfo.Title == null;
+                    bool preferDescription = fileBmpTex.exifInfo.Title == null;
                     if ((fileBmpTex.exifInfo.ImageDescription != null) && (fileBmpTex.exifInfo.Title != null))
-                        flag2 = fileBmpTex.exifInfo.ImageDescription.Length > fileBmpTex.exifInfo.Title.Length;
-                    if ((fileBmpTex.exifInfo.ImageDescription != null) && (flag2 != false))
+                        preferDescription = fileBmpTex.exifInfo.ImageDescription.Length > fileBmpTex.exifInfo.Title.Length;
+                    if ((fileBmpTex.exifInfo.ImageDescription != null) && (preferDescription != false))
                         this.messageInfoText = fileBmpTex.exifInfo.ImageDescription;
                     else if (fileBmpTex.exifInfo.Title != null)
                         this.messageInfoText = fileBmpTex.exifInfo.Title;
@@ -2031,9 +2030,7 @@ namespace ModernView
 
         public static string DebugTime(DateTime time)
         {
-            string output = time.ToLongTimeString() + "." + time.Millisecond.ToString();
-
-            return output;
+            return time.ToLongTimeString() + "." + time.Millisecond.ToString();
         }
 
         /// <summary>
@@ -2070,9 +2067,9 @@ namespace ModernView
                     hit.Width = this.fullScreenForm.Width;
                     hitStatusStrip = hit.IntersectsWith(cursor);
                     hit.Height = 1;
-                    bool xres = hit.IntersectsWith(cursor);
-                    hitStatusStrip = xres ? true : hitStatusStrip;
-                    res = xres ? true : res;
+                    bool hitTopRow = hit.IntersectsWith(cursor);
+                    hitStatusStrip = hitTopRow ? true : hitStatusStrip;
+                    res = hitTopRow ? true : res;
                 }
             }
             return res;
@@ -2152,8 +2149,7 @@ namespace ModernView
 
             if (!this.openGLView.TwinScreenMode)
             {
-                Rectangle rect = new Rectangle(0, 0, this.panelThumb.Width, this.fullScreenForm.Bounds.Height);
-                this.panelThumb.Bounds = rect;
+                this.panelThumb.Bounds = new Rectangle(0, 0, this.panelThumb.Width, this.fullScreenForm.Bounds.Height);
             }
         }
 
@@ -2966,17 +2962,17 @@ namespace ModernView
             // Uses two decimals below 1 %, one below 100 % and none from 100 % up, for example
             // 0.005, 0.256 and 2.4.
             string format = (e.Zoom < 1.0)? ((e.Zoom < 0.01)? "P2" : "P1" ) : "P0";
-            string notForamtedZoom = e.Zoom.ToString(format);
+            string formattedZoom = e.Zoom.ToString(format);
             string lockDefine =  e.LockZoom ? "Lock: " : "Zoom: " ;
-            this.zoom.Text = lockDefine + notForamtedZoom;
+            this.zoom.Text = lockDefine + formattedZoom;
         }
 
         private void openGLView_ZoomChanged(object sender, ZoomFitEventArgs e)
         {
             string format = (e.Zoom < 1.0)? ((e.Zoom < 0.01)? "P2" : "P1" ) : "P0";
-            string notForamtedZoom = e.Zoom.ToString(format);
+            string formattedZoom = e.Zoom.ToString(format);
             string lockDefine = Settings.Default.OpenImageApplyViewingState ? "Lock: " : "Zoom: " ;
-            this.zoom.Text = lockDefine + notForamtedZoom;
+            this.zoom.Text = lockDefine + formattedZoom;
 
             this.fitInWindowButton.CheckState = e.IsFitInWindow ? CheckState.Checked : CheckState.Unchecked;
             this.fitToWindowButton.CheckState = e.IsFitToWindow || e.IsFitToWindowNoScrollbars ? CheckState.Checked : CheckState.Unchecked;
