@@ -349,8 +349,7 @@ public partial class ConfigForm : System.Windows.Forms.Form {
         custColors[1] = ColorTranslator.ToWin32(pictureBox.BackColor); // opposite
         colorDialog.CustomColors = custColors;
         colorDialog.Color = selectedPictureBox.BackColor;
-        DialogResult dr = colorDialog.ShowDialog();
-        if (dr == DialogResult.OK) {
+        if (colorDialog.ShowDialog() == DialogResult.OK) {
             selectedPictureBox.BackColor = colorDialog.Color;
         }
     }

@@ -196,7 +196,7 @@ namespace ModernView
         {
             if (init) return;
 
-            ModernView.Properties.Settings.Default.DeleteFileOptionIndex = (int)deleteFileOptionIndex.SelectedIndex;
+            ModernView.Properties.Settings.Default.DeleteFileOptionIndex = deleteFileOptionIndex.SelectedIndex;
         }
 
         private void enterPanoramaSurfingAfterLoading_CheckedChanged(object sender, EventArgs e)

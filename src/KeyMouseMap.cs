@@ -281,7 +281,7 @@ namespace ModernView
             SetLockedAction(Actions.None, EnumZoomMode.Disable);
             mouseMoveLocked = false;
             lockedIndex = NoActionIndex;
-            whoLocked = EnumLocked.None;;
+            whoLocked = EnumLocked.None;
             this.keyCode = this.keyModifier = System.Windows.Forms.Keys.None;
             // Pass false to keep an auto-repeating key from counting as a fresh press.
             if (resetKeyCodeIsPressed)
@@ -693,7 +693,7 @@ namespace ModernView
                 {
                     // Normal case: the lock ends when the button is released.
                     mouseMoveLocked = false;
-                    whoLocked = EnumLocked.None; ;
+                    whoLocked = EnumLocked.None;
                     lockedIndex = NoActionIndex;
                 }
             }
