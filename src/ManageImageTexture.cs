@@ -127,12 +127,12 @@ namespace ModernView
 
     public bool IsFirstInList(TexImg texImg)
     {
-      return this.HasImageList && (object)texImg == (object)this.texImgList[0];
+      return this.HasImageList && texImg == this.texImgList[0];
     }
 
     public string GetUnloadFileInfo()
     {
-      if ((object)this.unloadTexImg == null)
+      if (this.unloadTexImg == null)
         return "(void)";
       return this.unloadTexImg.ToString();
     }
@@ -174,20 +174,20 @@ namespace ModernView
       }
       catch (Exception ex)
       {
-        TexImg texImg1 = this.GetUnrecognized();
+        TexImg unrecognizedTexImg = this.GetUnrecognized();
         // The placeholder takes the old links, and the neighbours are pointed at it, so walking
         // back onto it reaches the entry held in texImgList.
-        texImg1.nextTexImg = texImg.nextTexImg;
-        texImg1.prevTexImg = texImg.prevTexImg;
-        texImg1.nextTexImg.prevTexImg = texImg1;
-        texImg1.prevTexImg.nextTexImg = texImg1;
+        unrecognizedTexImg.nextTexImg = texImg.nextTexImg;
+        unrecognizedTexImg.prevTexImg = texImg.prevTexImg;
+        unrecognizedTexImg.nextTexImg.prevTexImg = unrecognizedTexImg;
+        unrecognizedTexImg.prevTexImg.nextTexImg = unrecognizedTexImg;
         int index = this.texImgList.IndexOf(texImg);
         if (index != -1)
-          this.texImgList[index] = texImg1;
-        texImg1.SetError(ex.Message, texImg.LoadFullName);
+          this.texImgList[index] = unrecognizedTexImg;
+        unrecognizedTexImg.SetError(ex.Message, texImg.LoadFullName);
         texImg.ReleaseImage();
         texImg.UnloadPow2Bitmap();
-        return texImg1;
+        return unrecognizedTexImg;
       }
       return texImg;
     }
@@ -195,13 +195,13 @@ namespace ModernView
     private TexImg FindByFileName(string filePath)
     {
       if (!HasImageList)
-        return (TexImg)null;
+        return null;
       foreach (TexImg texImg in this.texImgList)
       {
         if (texImg.LoadFullName == filePath)
           return texImg;
       }
-      return (TexImg)null;
+      return null;
     }
 
     private int FindIndexByFileName(List<TexImg> mylist, string filePath)
@@ -226,7 +226,7 @@ namespace ModernView
         case EnumImageLoad.PreviousFile:
           return texImg.prevTexImg;
         default:
-          return (TexImg)null;
+          return null;
       }
     }
 
@@ -260,7 +260,7 @@ namespace ModernView
     /// </summary>
     private bool GetOrLoadImageFile(ref TexImg texImg)
     {
-      bool flag = false;
+      bool addedToLoadedList = false;
       if (texImg.FileHasChanged(texImg.AccessTime.ToUniversalTime()))
       {
         texImg.ReleaseImage();
@@ -268,14 +268,14 @@ namespace ModernView
       }
       texImg.RefreshAccessTime();
       if (texImg.IsSingleFrame && texImg.HasPow2Bitmap)
-        return flag;
+        return addedToLoadedList;
       texImg.UnloadPow2Bitmap();
       if (!texImg.HasImage)
       {
         texImg.LoadFromFile();
         if (!this.loadedList.Contains(texImg))
         {
-          flag = true;
+          addedToLoadedList = true;
           this.loadedList.Add(texImg);
         }
       }
@@ -286,15 +286,15 @@ namespace ModernView
         // May swap texImg for the error placeholder, which is why it is passed by ref.
         texImg = this.CreatePow2Bitmap(texImg);
       }
-      return flag;
+      return addedToLoadedList;
     }
 
     public uint GetTotalKbSizeTileBuffer()
     {
-      uint num = 0;
+      uint totalKb = 0;
       foreach (TexImg texImg in this.loadedList)
-        num += texImg.GetKbSizeTileBuffer;
-      return num;
+        totalKb += texImg.GetKbSizeTileBuffer;
+      return totalKb;
     }
 
     /// <summary>
@@ -308,13 +308,13 @@ namespace ModernView
       {
         texImg = this.WalkTexImg(texImg, this.lastWalkDirection);
         if (texImg == null)
-          return (TexImg)null;
-        if ((object)texImg == (object)this.curTexImg)
-          return (TexImg)null;
-        if ((object)texImg == (object)this.WalkTexImg(this.curTexImg, this.lastWalkDirection))
+          return null;
+        if (texImg == this.curTexImg)
+          return null;
+        if (texImg == this.WalkTexImg(this.curTexImg, this.lastWalkDirection))
         {
           if (this.loadedList.Contains(texImg))
-            return (TexImg)null;
+            return null;
           return texImg;
         }
       }
@@ -330,10 +330,10 @@ namespace ModernView
     {
       foreach (TexImg texImg in this.loadedList)
       {
-        if ((object)texImg != (object)this.curTexImg && (object)texImg != (object)preloadTexImg && ((object)texImg != (object)this.curTexImg.prevTexImg && (object)texImg != (object)this.curTexImg.nextTexImg))
+        if (texImg != this.curTexImg && texImg != preloadTexImg && (texImg != this.curTexImg.prevTexImg && texImg != this.curTexImg.nextTexImg))
           return texImg;
       }
-      return (TexImg)null;
+      return null;
     }
 
     public void PreLoad()
@@ -355,11 +355,11 @@ namespace ModernView
           System.Diagnostics.Debugger.Break();
         this.preloadFileName = texImg.LoadFullName;
         this.GetOrLoadImageFile(ref texImg);
-        TexImg PickFileForUnloading = this.PickFileForUnloading(texImg);
-        if (PickFileForUnloading != null && this.loadedList.Count > this.preloadMaxCount)
+        TexImg unloadCandidate = this.PickFileForUnloading(texImg);
+        if (unloadCandidate != null && this.loadedList.Count > this.preloadMaxCount)
         {
-          this.unloadTexImg = PickFileForUnloading;
-          this.UnloadImageTexture(PickFileForUnloading);
+          this.unloadTexImg = unloadCandidate;
+          this.UnloadImageTexture(unloadCandidate);
         }
       }
       this.preloadFileName = string.Empty;
@@ -372,7 +372,7 @@ namespace ModernView
     private void CheckErrorAndRemoveFile(TexImg dontRemoveTexImg)
     {
       this.fileWasRemoved = false;
-      if (this.curTexImg != null && (object)this.curTexImg != (object)dontRemoveTexImg && this.curTexImg.LoadError != null)
+      if (this.curTexImg != null && this.curTexImg != dontRemoveTexImg && this.curTexImg.LoadError != null)
       {
         this.RemoveTexImgFromList(this.curTexImg);
         this.fileWasRemoved = true;
@@ -391,15 +391,15 @@ namespace ModernView
 
     private TexImg LoadImageFile(TexImg loadTexImg)
     {
-      this.unloadTexImg = (TexImg)null;
+      this.unloadTexImg = null;
       this.GetOrLoadImageFile(ref loadTexImg);
       if (this.HasImageList)
       {
-        TexImg PickFileForUnloading = this.PickFileForUnloading(loadTexImg);
-        if (PickFileForUnloading != null && this.loadedList.Count > this.preloadMaxCount)
+        TexImg unloadCandidate = this.PickFileForUnloading(loadTexImg);
+        if (unloadCandidate != null && this.loadedList.Count > this.preloadMaxCount)
         {
-          this.unloadTexImg = PickFileForUnloading;
-          this.UnloadImageTexture(PickFileForUnloading);
+          this.unloadTexImg = unloadCandidate;
+          this.UnloadImageTexture(unloadCandidate);
         }
       }
       return loadTexImg;
@@ -443,14 +443,14 @@ namespace ModernView
 
     public void SetNextFolderCurrent()
     {
-      TexImg texImg1 = curTexImg;
-      string directoryName = Path.GetDirectoryName(texImg1.LoadFullName);
-      for (TexImg texImg2 = texImg1.nextTexImg; (object)texImg2 != (object)texImg1; texImg2 = texImg2.nextTexImg)
+      TexImg startTexImg = curTexImg;
+      string directoryName = Path.GetDirectoryName(startTexImg.LoadFullName);
+      for (TexImg folderTexImg = startTexImg.nextTexImg; folderTexImg != startTexImg; folderTexImg = folderTexImg.nextTexImg)
       {
-        if (Path.GetDirectoryName(texImg2.LoadFullName) != directoryName)
+        if (Path.GetDirectoryName(folderTexImg.LoadFullName) != directoryName)
         {
-          this.CheckErrorAndRemoveFile(texImg2);
-          this.curTexImg = texImg2;
+          this.CheckErrorAndRemoveFile(folderTexImg);
+          this.curTexImg = folderTexImg;
           break;
         }
       }
@@ -458,30 +458,30 @@ namespace ModernView
 
     public void SetPreviousFolderCurrent()
     {
-      TexImg texImg1 = this.curTexImg;
-      string directoryName = Path.GetDirectoryName(texImg1.LoadFullName);
+      TexImg startTexImg = this.curTexImg;
+      string directoryName = Path.GetDirectoryName(startTexImg.LoadFullName);
       // Steps back into the previous folder, then continues to that folder's first file, the one
       // whose predecessor lies in another directory. With only one folder in the ring, the current
       // file stays.
-      for (TexImg texImg2 = texImg1.prevTexImg; (object)texImg2 != (object)texImg1; texImg2 = texImg2.prevTexImg)
+      for (TexImg folderTexImg = startTexImg.prevTexImg; folderTexImg != startTexImg; folderTexImg = folderTexImg.prevTexImg)
       {
-        if (Path.GetDirectoryName(texImg2.LoadFullName) != directoryName)
+        if (Path.GetDirectoryName(folderTexImg.LoadFullName) != directoryName)
         {
-          string path = Path.GetDirectoryName(texImg2.LoadFullName);
+          string path = Path.GetDirectoryName(folderTexImg.LoadFullName);
           do
           {
-            if (Path.GetDirectoryName(texImg2.prevTexImg.LoadFullName) != path)
+            if (Path.GetDirectoryName(folderTexImg.prevTexImg.LoadFullName) != path)
             {
-              this.CheckErrorAndRemoveFile(texImg2);
-              this.curTexImg = texImg2;
+              this.CheckErrorAndRemoveFile(folderTexImg);
+              this.curTexImg = folderTexImg;
               return;
             }
             else
             {
-              texImg2 = texImg2.prevTexImg;
+              folderTexImg = folderTexImg.prevTexImg;
             }
           }
-          while ((object)texImg2 != (object)texImg1);
+          while (folderTexImg != startTexImg);
           break;
         }
       }
@@ -505,9 +505,7 @@ namespace ModernView
     {
       if (imageLoad == EnumImageLoad.LastWalkDirection)
         imageLoad = this.lastWalkDirection;
-      TexImg texImg = this.curTexImg;
-      texImg = this.WalkTexImg(texImg, imageLoad);
-      return texImg;
+      return this.WalkTexImg(this.curTexImg, imageLoad);
     }
 
     public TexImg NextFile()
@@ -581,10 +579,10 @@ namespace ModernView
           if (index >= 0)
           {
             Manina.Windows.Forms.ImageListViewItem imageListViewItem = this.thumbListView.Items[index];
-            foreach (Manina.Windows.Forms.ImageListViewItem imageListViewItem2 in this.thumbListView.SelectedItems)
+            foreach (Manina.Windows.Forms.ImageListViewItem selectedItem in this.thumbListView.SelectedItems)
             {
-              if ((object)imageListViewItem2 != (object)imageListViewItem)
-                imageListViewItem2.Selected = false;
+              if (selectedItem != imageListViewItem)
+                selectedItem.Selected = false;
             }
             this.thumbListView.Items.FocusedItem = imageListViewItem;
             imageListViewItem.Selected = true;
@@ -645,10 +643,10 @@ namespace ModernView
     {
       if (!this.HasImageList)
         return;
-      TexImg texImg1 = this.texImgList[this.texImgList.Count - 1];
-      TexImg texImg2 = this.texImgList[0];
-      texImg2.prevTexImg = texImg1;
-      texImg1.nextTexImg = texImg2;
+      TexImg lastTexImg = this.texImgList[this.texImgList.Count - 1];
+      TexImg firstTexImg = this.texImgList[0];
+      firstTexImg.prevTexImg = lastTexImg;
+      lastTexImg.nextTexImg = firstTexImg;
     }
 
     /// <summary>
@@ -724,15 +722,15 @@ namespace ModernView
       List<string> filePathList = FileExtensions.ResolveDirShortcuts(filePath);
       List<string> dirList = new List<string>();
       List<string> fileNameList = new List<string>();
-      foreach (string tmp in filePathList)
+      foreach (string path in filePathList)
       {
-        if (Directory.Exists(tmp))
+        if (Directory.Exists(path))
         {
-          dirList.Add(tmp);
+          dirList.Add(path);
         }
-        else if (File.Exists(tmp) && FileExtensions.IsExtensionAccepted(tmp))
+        else if (File.Exists(path) && FileExtensions.IsExtensionAccepted(path))
         {
-          fileNameList.Add(tmp);
+          fileNameList.Add(path);
         }
       }
 
@@ -953,13 +951,13 @@ namespace ModernView
       foreach (TexImg texImg in this.texImgList)
       {
         UnloadImageTexture(texImg);
-        texImg.prevTexImg = (TexImg)null;
-        texImg.nextTexImg = (TexImg)null;
+        texImg.prevTexImg = null;
+        texImg.nextTexImg = null;
       }
       this.texImgList.Clear();
       this.loadedList.Clear();
-      this.unloadTexImg = (TexImg)null;
-      this.curTexImg = (TexImg)null;
+      this.unloadTexImg = null;
+      this.curTexImg = null;
       // Applied again here so any change to the accepted extensions takes effect on the next scan.
       ApplySettings();
     }
@@ -968,7 +966,7 @@ namespace ModernView
     {
       public int Compare(string obj1, string obj2)
       {
-        return (int)WinAPI.StrCmpLogicalW(obj1, obj2);
+        return WinAPI.StrCmpLogicalW(obj1, obj2);
       }
     }
   }
