@@ -291,15 +291,15 @@ namespace ModernView
             /// </summary>
             public static List<string> Random(List<string> fileNameList)
             {
-                var fileNameList2 = new List<string>(fileNameList.Count);
+                var shuffledList = new List<string>(fileNameList.Count);
                 var randomizer = new System.Random();
                 while (fileNameList.Count > 0)
                 {
                     int index = randomizer.Next(fileNameList.Count);
-                    fileNameList2.Add(fileNameList[index]);
+                    shuffledList.Add(fileNameList[index]);
                     fileNameList.RemoveAt(index);
                 }
-                return fileNameList2;
+                return shuffledList;
             }
 
             public static List<string> OrderByDateModified(List<FileInfo> fileInfoList)

@@ -306,8 +306,7 @@ namespace ModernView
                 long area  = (long)maxDim * minDim;                    
                 if (maxDim >= MaxMaxImgSize || (minDim >= MaxMinImgSize && area > 200000000))
                 {
-                    string error = "Image size [" + curFrameSize.Width + " x " + curFrameSize.Height + "] is too large.";
-                    ResetError(error);                    
+                    ResetError("Image size [" + curFrameSize.Width + " x " + curFrameSize.Height + "] is too large.");
                     return;
                 }
             }
@@ -407,8 +406,7 @@ namespace ModernView
                            // https://learn.microsoft.com/en-us/dotnet/api/system.drawing.graphicsunit?view=dotnet-plat-ext-8.0
                            // https://stackoverflow.com/questions/43065538/c-sharp-graphics-unit-pixel-returning-a-value-equal-to-0
                            // ---------------------------------------------------------------------
-                           Size size = imgBmp.Size;
-                           if (!size.IsEmpty)
+                           if (!imgBmp.Size.IsEmpty)
                                curFrameSize = imgBmp.Size; // Can be empty for GIF images.
                        }
                        
@@ -621,8 +619,8 @@ namespace ModernView
                     case 1: delay = (int)item.Value[curFrameIndex]; break;
                     case 3: delay = (int)BitConverter.ToInt16(item.Value, curFrameIndex * 2); break;
                     // libgdiplus holds only the active frame's delay, GDI+ one delay per frame.
-                    case 4: delay = (int)BitConverter.ToInt32(item.Value, item.Len == 4 ? 0 : curFrameIndex * 4); break;
-                    case 7: delay = (int)BitConverter.ToInt32(item.Value, curFrameIndex * 4); break;
+                    case 4: delay = BitConverter.ToInt32(item.Value, item.Len == 4 ? 0 : curFrameIndex * 4); break;
+                    case 7: delay = BitConverter.ToInt32(item.Value, curFrameIndex * 4); break;
                     default: return delay; // No valid time format found
                 }   
             }

@@ -193,8 +193,7 @@ namespace ModernView
         int Pad4(int yBytes)
         {
             int mod = yBytes % 4; // BITMAP pad 4
-            int yBytesNew = (mod == 0) ? yBytes : yBytes + (4 - mod); 
-            return yBytesNew;
+            return (mod == 0) ? yBytes : yBytes + (4 - mod);
         }
 
         BitmapSource ScaleDownBitmap(BitmapSource sourceWpf, double scale)
@@ -301,8 +300,7 @@ namespace ModernView
                     int vSize = vTile.tileSize[j];
                     // This first pass gives the estimated size. The mip estimate adds quarter-size
                     // levels, for example 64 MB + 16 + 4 + 1 + 0 = 85 MB.
-                    uint texSize = (uint)(vSize * Pad4(uSize * channels));
-                    kByteSizeTileBuffer += texSize; // In bytes
+                    kByteSizeTileBuffer += (uint)(vSize * Pad4(uSize * channels)); // In bytes
                 }
             }
             kByteSizeTileBuffer /= 1024;  // In kBytes
@@ -342,7 +340,7 @@ namespace ModernView
 
             int bmpLineLength = CurrentSize.Width * channels; // e.g. 24 bit=3 bytes or 32 bit=4 bytes OK
             int bmpLineLengthPad4 = Pad4(bmpLineLength);
-            int maxTileI = vTile.tileCount;
+            int maxTileJ = vTile.tileCount;
 
             // Remark: TexMinSize[Height] has been added to loop-end due to robustness!
             int maxImageJ = Math.Min(CurrentSize.Height + MinTileSize, vTile.pow2Size); // Plus one full tile size!                                        
@@ -421,7 +419,7 @@ namespace ModernView
 
                 // Copy line data to all involved pow2TileBuffer[i,j] -- Byte-by-byte in order to avoid re-padding!
                 // bmpLin.Length is always "texImg.bmpSizePow2 padded by 4" while pow2TileBuffer[i,j] depends on bmpSizePow2
-                bool doSwitchTile1 = tileJ1 < maxTileI;
+                bool doSwitchTile1 = tileJ1 < maxTileJ;
                 bool doJTile1 = false;
                 if (doSwitchTile1)
                 {
@@ -436,7 +434,7 @@ namespace ModernView
                         doSwitchTile1 = false;  // Out of range
                 }
 
-                bool doSwitchTile2 = tileJ2 < maxTileI;
+                bool doSwitchTile2 = tileJ2 < maxTileJ;
                 bool doJTile2      = false;                
                 if (doSwitchTile2)
                 {
