@@ -623,9 +623,9 @@ namespace ModernView
                     MyZoomFit = ViewCore.ClampZoom(z.Zoom);
                 }
 
-                // rotateZ[0] feeds the rotation animator. It must be updated before
+                // rotateZ[ROTATE] feeds the rotation animator. It must be updated before
                 // SizeRotateChange so that listeners see the new angle.
-                rotateZ[0] = rotateAngle = angle;
+                rotateZ[ROTATE] = rotateAngle = angle;
                 SizeRotateChange();
                 // The view is placed only after the zoom and sizes are final, because
                 // SetViewPosImageAtMouse works in scaled image pixels.
@@ -2140,13 +2140,13 @@ namespace ModernView
 
             protected void AnimSelectColorFadeIn()
             {
-                selectRect.animChange[0] = 0.85;
-                selectRect.animChange[1] = 0.21;
-                selectRect.animChange[2] = 0.87;
+                selectRect.animChange[IMAGE_MOD] = 0.85;
+                selectRect.animChange[IMAGE_ADD] = 0.21;
+                selectRect.animChange[SELECT_MOD] = 0.87;
                 double[] dest = animSelection.GetCurrent();
                 // The animation only starts when the colour is not already at its target, so
                 // repeated calls do not restart it.
-                if (dest[0] != 0.85 || dest[1] != 0.21 || dest[2] != 0.87)
+                if (dest[IMAGE_MOD] != 0.85 || dest[IMAGE_ADD] != 0.21 || dest[SELECT_MOD] != 0.87)
                     animSelection.Doit(EnumCurveSpeed.ColorFade, "FadeIn");
                 if (selectRect.animRender)
                 {
@@ -2159,11 +2159,11 @@ namespace ModernView
 
             protected void AnimSelectColorFadeOut()
             {
-                selectRect.animChange[0] = 1.0;
-                selectRect.animChange[1] = 0.0;
-                selectRect.animChange[2] = 1.0;
+                selectRect.animChange[IMAGE_MOD] = 1.0;
+                selectRect.animChange[IMAGE_ADD] = 0.0;
+                selectRect.animChange[SELECT_MOD] = 1.0;
                 double[] dest = animSelection.GetCurrent();
-                if (dest[0] != 1.0 || dest[1] != 0.0 || dest[2] != 1.0)
+                if (dest[IMAGE_MOD] != 1.0 || dest[IMAGE_ADD] != 0.0 || dest[SELECT_MOD] != 1.0)
                     animSelection.Doit(EnumCurveSpeed.ColorFade, "FadeOut");
                 // Each fade-out subscribes once. A fade-in or InitAnimRendering removes the
                 // subscription again, so handlers do not pile up.
@@ -2186,11 +2186,11 @@ namespace ModernView
 
             protected void AnimFrameSelectColorFadeIn()
             {
-                selectRect.animFrameChange[0] = selectBackR;
-                selectRect.animFrameChange[1] = selectBackG;
-                selectRect.animFrameChange[2] = selectBackB;
+                selectRect.animFrameChange[FRAME_RED] = selectBackR;
+                selectRect.animFrameChange[FRAME_GREEN] = selectBackG;
+                selectRect.animFrameChange[FRAME_BLUE] = selectBackB;
                 double[] dest = animFrameSelection.GetCurrent();
-                if (dest[0] != selectBackR || dest[1] != selectBackG || dest[2] != selectBackB)
+                if (dest[FRAME_RED] != selectBackR || dest[FRAME_GREEN] != selectBackG || dest[FRAME_BLUE] != selectBackB)
                     animFrameSelection.Doit(EnumCurveSpeed.MinimalFrames, "FadeIn");
                 if (selectRect.animFrameRender)
                 {
@@ -2204,11 +2204,11 @@ namespace ModernView
 
             protected void AnimFrameSelectColorFadeOut()
             {
-                selectRect.animFrameChange[0] = clearR;
-                selectRect.animFrameChange[1] = clearG;
-                selectRect.animFrameChange[2] = clearB;
+                selectRect.animFrameChange[FRAME_RED] = clearR;
+                selectRect.animFrameChange[FRAME_GREEN] = clearG;
+                selectRect.animFrameChange[FRAME_BLUE] = clearB;
                 double[] dest = animFrameSelection.GetCurrent();
-                if (dest[0] != clearR || dest[1] != clearG || dest[2] != clearB)
+                if (dest[FRAME_RED] != clearR || dest[FRAME_GREEN] != clearG || dest[FRAME_BLUE] != clearB)
                     animFrameSelection.Doit(EnumCurveSpeed.MinimalFrames, "FadeOut");
                 animFrameSelection.Finished += new AnimateEventHandler(SelectAnimFrameFinished);
                 animFrameRenderEventCount++;
@@ -4692,7 +4692,7 @@ namespace ModernView
                 animZoom.Reset(scaleXY);
                 animTransX.Reset(transX);
                 animTransY.Reset(transY);
-                rotateZ[0] = rotateAngle;
+                rotateZ[ROTATE] = rotateAngle;
                 animRotateZ.Reset(rotateZ);
 
                 if (selectRect.animRender)
@@ -4710,13 +4710,13 @@ namespace ModernView
                 selectRect.lineFrameRender = true;
                 selectRect.animRender = false;
                 selectRect.animFrameRender = false;
-                selectRect.animChange[0] = 1.0;
-                selectRect.animChange[1] = 0.0;
-                selectRect.animChange[2] = 1.0;
-                selectRect.animChange[3] = 0.0;
-                selectRect.animFrameChange[0] = clearR;
-                selectRect.animFrameChange[1] = clearG;
-                selectRect.animFrameChange[2] = clearB;
+                selectRect.animChange[IMAGE_MOD] = 1.0;
+                selectRect.animChange[IMAGE_ADD] = 0.0;
+                selectRect.animChange[SELECT_MOD] = 1.0;
+                selectRect.animChange[SELECT_ADD] = 0.0;
+                selectRect.animFrameChange[FRAME_RED] = clearR;
+                selectRect.animFrameChange[FRAME_GREEN] = clearG;
+                selectRect.animFrameChange[FRAME_BLUE] = clearB;
                 animSelection.Reset(selectRect.animChange);
                 animFrameSelection.Reset(selectRect.animFrameChange);
 
@@ -5139,7 +5139,7 @@ namespace ModernView
                     animX = animTransX;
                     animY = animTransY;
                 }
-                rotateZ[0] = ResetRotateAngle(finalRotateAngle);
+                rotateZ[ROTATE] = ResetRotateAngle(finalRotateAngle);
                 SizeRotateChange();
 
                 #region curr zoom applying
