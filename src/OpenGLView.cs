@@ -373,8 +373,7 @@ namespace ModernView
                 panoramaLoadTimer.Stop();
                 panoramaLoadTimerRunning = false;
 
-                bool fullrun = !mf.IsPlayingAndNotRewinded();
-                if (fullrun)
+                if (!mf.IsPlayingAndNotRewinded())
                 {
                     if (InvokeRequired)
                     {
@@ -398,7 +397,7 @@ namespace ModernView
             /// Runs on a timer thread and has to marshal to the UI thread before touching the
             /// cursor.
             /// </summary>
-            private void fullscreenCursorVisibleTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
+            private void cursorHideTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
             {
                 if (InvokeRequired)
                 {
@@ -592,17 +591,12 @@ namespace ModernView
                 imgCenterX = Math.Round(imgCenterX, 10);
                 imgCenterY = Math.Round(imgCenterY, 10);
 
-                double newCenterX = imgCenterX;
-                double newCenterY = imgCenterY;
-
                 int tempImageSizeX = xDim.ImageSize;
                 int tempImageSizeY = yDim.ImageSize;
                 Animate tempAnimX = animX;
                 Animate tempAnimY = animY;
                 if (swapXY)
                 {
-                    newCenterX = imgCenterX;
-                    newCenterY = imgCenterY;
                     xDim.ImageSize = tempImageSizeY;
                     yDim.ImageSize = tempImageSizeX;
                     animX = tempAnimY;
@@ -629,8 +623,8 @@ namespace ModernView
                 SizeRotateChange();
                 // The view is placed only after the zoom and sizes are final, because
                 // SetViewPosImageAtMouse works in scaled image pixels.
-                xDim.SetViewPosImageAtMouse(newCenterX * xDim.ImageSize, xDim.GetCenter());
-                yDim.SetViewPosImageAtMouse(newCenterY * yDim.ImageSize, yDim.GetCenter());
+                xDim.SetViewPosImageAtMouse(imgCenterX * xDim.ImageSize, xDim.GetCenter());
+                yDim.SetViewPosImageAtMouse(imgCenterY * yDim.ImageSize, yDim.GetCenter());
             }
 
             #endregion
@@ -679,9 +673,7 @@ namespace ModernView
             /// </summary>
             protected void InstantZoomClick(bool loadMode, bool useDefault)
             {
-                bool applyStartZoom = loadMode;
-
-                if (applyStartZoom)
+                if (loadMode)
                 {
                     if (Properties.Settings.Default.InstantZoomPercentage == 0)
                     {
@@ -689,7 +681,7 @@ namespace ModernView
                     }
                     else if (!Properties.Settings.Default.AbsoluteInstantZoom)
                     {
-                        if (Properties.Settings.Default.LeftClickIndex == 1)
+                        if ((EnumLeftClickIndex)Properties.Settings.Default.LeftClickIndex == EnumLeftClickIndex.ToggleLoadZoom100Percent)
                         {
                             ZoomOrigSize(Zoom100FitToMode);
                         }
@@ -883,7 +875,7 @@ namespace ModernView
                     // Diff to Scrollbar Diff
                     int xOtherScrollbarSize = xDim.OtherScrollbarSize();
                     int xViewArea = this.ClientSize.Width - xOtherScrollbarSize;
-                    int availablePixels = xViewArea - (int)(scrollbarArrowSize * 2);
+                    int availablePixels = xViewArea - scrollbarArrowSize * 2;
 
                     // Ranges
                     double xImageArea = xDim.ScaledImage;
@@ -910,7 +902,7 @@ namespace ModernView
                     // Diff to Scrollbar Diff
                     int yOtherScrollbarSize = yDim.OtherScrollbarSize();
                     int yViewArea = this.ClientSize.Height - yOtherScrollbarSize;
-                    int availablePixels = yViewArea - (int)(scrollbarArrowSize * 2);
+                    int availablePixels = yViewArea - scrollbarArrowSize * 2;
 
                     // Ranges
                     double yImageArea = yDim.ScaledImage;
@@ -1130,10 +1122,10 @@ namespace ModernView
                     int sign = Math.Sign(delta);
                     // Example: a large change of 800 at 25% gives a step of 200 pixels against the
                     // wheel sign.
-                    double xOffset = sign * -1 * viewCore1D.LargeChange * 0.01 
+                    double offset = sign * -1 * viewCore1D.LargeChange * 0.01 
                         * Properties.Settings.Default.WheelScrollPercentage ;
                     double oldViewPos = viewCore1D.ViewPos;
-                    viewCore1D.ViewPos += xOffset;
+                    viewCore1D.ViewPos += offset;
 
                     if ((float)oldViewPos != (float)viewCore1D.ViewPos)
                     {
@@ -1175,7 +1167,7 @@ namespace ModernView
             /// </summary>
             private void ScrollKeyboard(Actions act)
             {
-                double xOffset = GetKeyboardScrollSpeed();
+                double offset = GetKeyboardScrollSpeed();
 
                 Animate animate;
                 Animate animateOther;
@@ -1192,7 +1184,7 @@ namespace ModernView
                     viewCore1D = xDim;
                     animate = animX;
                     animateOther = animY;
-                    xOffset *= -1;
+                    offset *= -1;
                 }
                 else if (act == Actions.KeyScrollIncY)
                 {
@@ -1205,11 +1197,11 @@ namespace ModernView
                     viewCore1D = yDim;
                     animate = animY;
                     animateOther = animX;
-                    xOffset *= -1;
+                    offset *= -1;
                 }
 
                 double oldViewPos = viewCore1D.ViewPos;
-                viewCore1D.ViewPos += xOffset;
+                viewCore1D.ViewPos += offset;
                 if ((float)oldViewPos != (float)viewCore1D.ViewPos)
                 {
                     if (animZoom.IsRunning())
@@ -1938,9 +1930,8 @@ namespace ModernView
                 // animated frame and the animation target is restored afterwards.
                 if (selectRectXYZoomRunning)
                 {
-                    double curZoom = ResetRunningAnimation();
                     // Das laesst die imgRatio weg aber true zoom bleibt immer true - SelectZoomFactorPercent
-                    selectZoom = curZoom;
+                    selectZoom = ResetRunningAnimation();
                 }
                 ZoomRectangle();
                 if (!animFrameSelection.IsRunning("FadeIn"))
@@ -2452,7 +2443,7 @@ namespace ModernView
                 base.OnKeyDown(e);
                 
                 // F10 frisst
-                if ((e.Modifiers == 0) && (e.KeyCode == Keys.F10))
+                if ((e.Modifiers == Keys.None) && (e.KeyCode == Keys.F10))
                     e.Handled = true;
             }
 
@@ -2632,10 +2623,10 @@ namespace ModernView
                 if (!ready) return;
                 if (e.Button != MouseButtons.Left)
                 {
-                    Actions a = keyMouseMap.MouseDownPeek(e);
-                    Actions b = keyMouseMap.MouseUpPeek(e);
-                    if ((IsActionGood(a)) ||
-                        (IsActionGood(b)))
+                    Actions downAction = keyMouseMap.MouseDownPeek(e);
+                    Actions upAction = keyMouseMap.MouseUpPeek(e);
+                    if ((IsActionGood(downAction)) ||
+                        (IsActionGood(upAction)))
                     {
                         MyOnMouseDown(e);
                     }
@@ -2672,7 +2663,7 @@ namespace ModernView
                 HitBorder hitBorder = MouseHitScreenBorder(0);
                 xViewPosPanning = xDim.ViewPos;
                 yViewPosPanning = yDim.ViewPos;
-                Actions leftAction = keyMouseMap.MouseDownPeek(e);
+                Actions mouseDownAction = keyMouseMap.MouseDownPeek(e);
                 Actions mouseClickAction = Actions.None;
                 if (e.Button != MouseButtons.Left)
                 {
@@ -2690,11 +2681,11 @@ namespace ModernView
                         SetPanoramaSurfingAction(Actions.PanoramaSurfLoad);
                         DoActions(mouseClickAction);
                     }
-                    else if (leftAction == Actions.NextFile || leftAction == Actions.PreviousFile)
+                    else if (mouseDownAction == Actions.NextFile || mouseDownAction == Actions.PreviousFile)
                     {
                         StopPanoramaSlideShowTimer();
                         SetPanoramaSurfingAction(Actions.PanoramaSurfLoad);
-                        DoActions(leftAction);
+                        DoActions(mouseDownAction);
                     }
                     else if (mouseClickAction == Actions.ToggleFullScreen)
                     {
@@ -2704,13 +2695,13 @@ namespace ModernView
                     else
                     {
                         DoActions(Actions.PanoramaSurfExit);
-                        if (IsActionGood(leftAction))
+                        if (IsActionGood(mouseDownAction))
                             DoActions(keyMouseMap.MouseDown(e));
                     }
                 }
                 else if (SlideShowActive)
                 {
-                    if ((leftAction == Actions.NextFile)
+                    if ((mouseDownAction == Actions.NextFile)
                         || (mouseClickAction == Actions.NextFile))
                     {
                         StopPanoramaSlideShowTimer();
@@ -2725,7 +2716,7 @@ namespace ModernView
                         if (!wasFullScreen)
                             DoActions(Actions.SlideShowToggle);
                     }
-                    else if (leftAction == Actions.ZoomSmoothOrPanInit)
+                    else if (mouseDownAction == Actions.ZoomSmoothOrPanInit)
                     {
                         // Das Reaktivieren der Slideshow ist zu bremsend
                         // Es darf empty zoomSlideShow nicht aufgerufen werden
@@ -2733,7 +2724,7 @@ namespace ModernView
                     else
                     {
                         DoActions(Actions.SlideShowExit);
-                        if (IsActionGood(leftAction))
+                        if (IsActionGood(mouseDownAction))
                             DoActions(keyMouseMap.MouseDown(e));
                     }
                 }
@@ -2782,13 +2773,13 @@ namespace ModernView
                     {
                         if (e.Button != MouseButtons.Left)
                         {
-                            Actions a = keyMouseMap.MouseDownPeek(e);
-                            Actions b = keyMouseMap.MouseUpPeek(e);
-                            if ((a == Actions.NextFile) || (b == Actions.NextFile))
+                            Actions downAction = keyMouseMap.MouseDownPeek(e);
+                            Actions upAction = keyMouseMap.MouseUpPeek(e);
+                            if ((downAction == Actions.NextFile) || (upAction == Actions.NextFile))
                             {
                                 return;
                             }
-                            else if ((a == Actions.ToggleFullScreen) || (b == Actions.ToggleFullScreen))
+                            else if ((downAction == Actions.ToggleFullScreen) || (upAction == Actions.ToggleFullScreen))
                             {
                                 return;
                             }
@@ -4098,7 +4089,7 @@ namespace ModernView
                 slideShowPanoramaTimer.Elapsed += new System.Timers.ElapsedEventHandler(slideShowTimer_Elapsed);
                 cursorHideTimer = new System.Timers.Timer();
                 cursorHideTimer.AutoReset = false;
-                cursorHideTimer.Elapsed += new System.Timers.ElapsedEventHandler(fullscreenCursorVisibleTimer_Elapsed);
+                cursorHideTimer.Elapsed += new System.Timers.ElapsedEventHandler(cursorHideTimer_Elapsed);
                 scrollbarArrowSize = SystemInformation.VerticalScrollBarArrowHeight;
             }
 

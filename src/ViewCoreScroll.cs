@@ -80,10 +80,10 @@ namespace ModernView
                 // the image was opened.
                 instantZoom = (double)Properties.Settings.Default.InstantZoomPercentage * 0.01 * curZoom;
                 double zoomFlt;
-                if (Properties.Settings.Default.LeftClickIndex == 1 &&
+                if ((EnumLeftClickIndex)Properties.Settings.Default.LeftClickIndex == EnumLeftClickIndex.ToggleLoadZoom100Percent &&
                     openGlView.SelectedOpenImageIndex == EnumOpenImageZoomIndex.AtInstantZoom)
                     zoomFlt = (double)Properties.Settings.Default.InstantZoomPercentage * 0.01;
-                else if (Properties.Settings.Default.LeftClickIndex == 2 &&
+                else if ((EnumLeftClickIndex)Properties.Settings.Default.LeftClickIndex == EnumLeftClickIndex.ToggleLoadZoomInstantZoom &&
                     openGlView.SelectedOpenImageIndex == EnumOpenImageZoomIndex.At100Percent)
                     zoomFlt = (double)Properties.Settings.Default.InstantZoomPercentage * 0.01;
                 else if (openGlView.SelectedOpenImageIndex == EnumOpenImageZoomIndex.FitToWindowDefault ||
