@@ -2973,8 +2973,8 @@ namespace ModernView
                     {
                         // The short 100 ms delay is stretched to 1000 ms on retry, so a blocked
                         // hide does not poll rapidly.
-                        if (cursorHideTimer.Interval == 100)
-                            cursorHideTimer.Interval = 1000;
+                        if (cursorHideTimer.Interval == (int)EnumHideCursorDelay.Short)
+                            cursorHideTimer.Interval = (int)EnumHideCursorDelay.Medium;
                         cursorHideTimer.Start();
                     }
                     else
@@ -3016,7 +3016,7 @@ namespace ModernView
                         {
                             // During a locked action, the short hide is re-armed unless it is
                             // already pending.
-                            if ((cursorVisible) && (!cursorHideTimer.Enabled || (cursorHideTimer.Interval != 100)))
+                            if ((cursorVisible) && (!cursorHideTimer.Enabled || (cursorHideTimer.Interval != (int)EnumHideCursorDelay.Short)))
                                 HideCursor(EnumHideCursorDelay.Short);
                         }
                         else
@@ -3044,8 +3044,7 @@ namespace ModernView
                         if (keyMouseMap.ActionIsLocked
                             && keyMouseMap.WhoLocked != EnumLocked.KeyHasLocked)
                         {
-                            Actions act = keyMouseMap.GetLockedAction;
-                            if (!IsActionGood(act))
+                            if (!IsActionGood(keyMouseMap.GetLockedAction))
                             {
                                 ShowCursor();
                                 return;
@@ -3077,7 +3076,7 @@ namespace ModernView
                             {
                                 if (RestartHideCursor())
                                 {
-                                    if (!cursorHideTimer.Enabled || (cursorHideTimer.Interval != 100))
+                                    if (!cursorHideTimer.Enabled || (cursorHideTimer.Interval != (int)EnumHideCursorDelay.Short))
                                         HideCursor(EnumHideCursorDelay.Short);
                                 }
                                 else
@@ -3847,9 +3846,7 @@ namespace ModernView
                 double kpSpeed = (double)SystemInformation.KeyboardSpeed;
                 double kpStep = ((kpSpeed / 31.0) * 27.5) + 2.5;
                 double speed = (double)Properties.Settings.Default.PanoramaSurfingSpeed;
-                double step = speed / kpStep;
-
-                return step;
+                return speed / kpStep;
             }
 
             /// <summary>
@@ -3969,8 +3966,7 @@ namespace ModernView
                 zoomSteps.InvertSign = Properties.Settings.Default.InvertWheelZoomSteps;
                 TexLodBias = (double)Properties.Settings.Default.LodBias;
 
-                int InstantZoomIndex = Properties.Settings.Default.InstantZoomIndex;
-                switch (InstantZoomIndex)
+                switch (Properties.Settings.Default.InstantZoomIndex)
                 {
                     case 0:
                         InstantZoomMode = EnumZoomMode.ToCenter;
@@ -3986,8 +3982,7 @@ namespace ModernView
                         break;
                 }
 
-                int ZoomStepsIndex = Properties.Settings.Default.ZoomStepsIndex;
-                switch (ZoomStepsIndex) // instant - wheel
+                switch (Properties.Settings.Default.ZoomStepsIndex) // instant - wheel
                 {
                     case 0:
                         ZoomStepZoomMode = EnumZoomMode.ToCenter;
@@ -4817,10 +4812,10 @@ namespace ModernView
                 // ganz schwierig! (scrollbar fährt in animX / yloop!)
                 if (animZoom.IsRunning())
                 {
-                    double dx = ViewCoreScroll.ConvertDown11(e.NewValue);
-                    if (dx < 0) dx = 0;
-                    double dy = ViewCoreScroll.ConvertDown11(e.OldValue);
-                    double change = dx - dy;
+                    double newPos = ViewCoreScroll.ConvertDown11(e.NewValue);
+                    if (newPos < 0) newPos = 0;
+                    double oldPos = ViewCoreScroll.ConvertDown11(e.OldValue);
+                    double change = newPos - oldPos;
 
                     viewCore1D.ViewPos += change;
 
@@ -4982,9 +4977,7 @@ namespace ModernView
                 double normEdgePosX;
                 double normEdgePosY;
                 ZoomFitEventArgs z = GetImageAtViewPosEdge(1.0, out normEdgePosX, out normEdgePosY);
-                bool zAtEdge = IsImageAtViewPosEdge(normEdgePosX, normEdgePosY, z);
-
-                return zAtEdge;
+                return IsImageAtViewPosEdge(normEdgePosX, normEdgePosY, z);
             }
 
             #region last render image properties
@@ -5115,8 +5108,7 @@ namespace ModernView
                 // Any final angle other than 0 or 180 is a quarter turn. In that case the width
                 // and height are swapped onto the axes, and the per-axis animators are swapped
                 // with them.
-                Boolean invertExif = finalRotateAngle != 180 && finalRotateAngle != 0;
-                if (invertExif)
+                if (finalRotateAngle != 180 && finalRotateAngle != 0)
                 {
                     yDim.ImageSize = origWidth;
                     xDim.ImageSize = origHeight;
@@ -5136,10 +5128,9 @@ namespace ModernView
                 #region curr zoom applying
                 // The saved and current dimensions are both brought into display orientation
                 // before the aspect ratios are compared.
-                int iSizeX = renderImageProp.exifRotationAngle % 180;
                 int sizeX;
                 int sizeY;
-                if (iSizeX != 0)
+                if (renderImageProp.exifRotationAngle % 180 != 0)
                 {
                     sizeX = renderImageProp.origImageSizeY;
                     sizeY = renderImageProp.origImageSizeX;
@@ -5150,10 +5141,9 @@ namespace ModernView
                     sizeY = renderImageProp.origImageSizeY;
                 }
 
-                int cSizeX = surfaceAngle % 180;
                 int tsizeX;
                 int tsizeY;
-                if (cSizeX != 0)
+                if (surfaceAngle % 180 != 0)
                 {
                     tsizeX = origHeight;
                     tsizeY = origWidth;
@@ -5180,7 +5170,7 @@ namespace ModernView
                 Boolean noResize = Math.Abs(diffxFit - sizeX) < 2.01 && Math.Abs(diffyFit - tsizeX) < 2.01
                     && Math.Abs(cxFit - ixFit) < 0.002;
 
-                ZoomFitEventArgs z2 = GetZoomFit(renderImageProp.zoomFit.Zoom);
+                ZoomFitEventArgs z = GetZoomFit(renderImageProp.zoomFit.Zoom);
 
                 double to;
                 // Fit-in and fit-to states are recomputed for the new image instead of copying the
@@ -5188,11 +5178,11 @@ namespace ModernView
                 // unchanged.
                 if (!StrictLockZoom && renderImageProp.zoomFit.IsFitInWindow)
                 {
-                    to = z2.ZoomFitIn;
+                    to = z.ZoomFitIn;
                 }
                 else if (!StrictLockZoom && renderImageProp.zoomFit.IsFitToWindow)
                 {
-                    to = z2.ZoomFitTo;
+                    to = z.ZoomFitTo;
                 }
                 else if (!StrictLockZoom && noResize)
                 {
@@ -5219,9 +5209,8 @@ namespace ModernView
                 // Edge pinning is restored only when the aspect ratio is unchanged or the picture
                 // opened in panorama mode. Otherwise the normalized centre alone decides the
                 // position.
-                bool apply = noResize || IsPanoramaOpenImageIndex;
-                if (apply)
-                    ApplyImageAtViewPosEdge(xNormEdgePos, yNormEdgePos, z2);
+                if (noResize || IsPanoramaOpenImageIndex)
+                    ApplyImageAtViewPosEdge(xNormEdgePos, yNormEdgePos, z);
                 #endregion
                 // DontFrames applies the new state without an animated transition and does not
                 // invalidate.
@@ -5451,12 +5440,11 @@ namespace ModernView
             /// </summary>
             private Boolean IsInteractivePanoramaSlideShow(ZoomFitEventArgs z)
             {
-                Boolean isInteractivePanoramaSlideShow = Properties.Settings.Default.EnterPanoramaSurfingAfterLoading
+                return Properties.Settings.Default.EnterPanoramaSurfingAfterLoading
                        && IsPanoramaOpenImageIndex
                        && (((z.IsFitToWindow) && !z.IsFitToWindowNoScrollbars) || z.IsGreaterFitToWindow)
                        && (!runSlideShow && !newImageListLoaded)
                        && Focused;
-                return isInteractivePanoramaSlideShow;
             }
             #endregion
 
@@ -5495,8 +5483,8 @@ namespace ModernView
                         zoomIndex = EnumOpenImageZoomIndex.ApplyViewingState;
                     }
 
-                    bool xy;
-                    bool pxy;
+                    bool xSelected;
+                    bool ySelected;
                     RenderImageProperty prop;
                     if (zoomIndex != EnumOpenImageZoomIndex.UseLastSetting &&
                                     zoomIndex != EnumOpenImageZoomIndex.ApplyViewingState)
@@ -5516,7 +5504,7 @@ namespace ModernView
                                 FitToWindow(EnumZoomMode.KeepCurrent, true);
                                 break;
                             case EnumOpenImageZoomIndex.FitToWindowPanorama:
-                                MyZoomFit = viewCore.ScaleImageToWindow(out xy, out pxy);
+                                MyZoomFit = viewCore.ScaleImageToWindow(out xSelected, out ySelected);
                                 posIndex = SlideShowPanToggleDir(posIndex);
                                 break;
                         }
@@ -5617,9 +5605,8 @@ namespace ModernView
                     Boolean usePanoramaSpeedAfterLoading = Properties.Settings.Default.UsePanoramaSpeedAfterLoading && interactive;
                     Boolean timerCondition = IsPanoramaOpenImageIndex
                         && (runSlideShow || (interactive && usePanoramaSpeedAfterLoading));
-                    Boolean isPanoramaAtEdge = IsPanoramaAtEdge();
 
-                    if (isPanoramaAtEdge && timerCondition)
+                    if (IsPanoramaAtEdge() && timerCondition)
                     {
                         if (runSlideShow)
                             SetSlideShowAction(Actions.SlideShowNormal);
