@@ -14,9 +14,8 @@ namespace ModernView
         // Get Version
         public static string GetVersion()
         {
-            Assembly ass = Assembly.GetExecutingAssembly();
-            string sver = ass.GetName().Name + " " + ass.GetName().Version.Major + "." + ass.GetName().Version.Minor + "." + ass.GetName().Version.Build;
-            return sver;
+            Assembly assembly = Assembly.GetExecutingAssembly();
+            return assembly.GetName().Name + " " + assembly.GetName().Version.Major + "." + assembly.GetName().Version.Minor + "." + assembly.GetName().Version.Build;
         }
 
         // Get VideoMemorySize in Megabytes

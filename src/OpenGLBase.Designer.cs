@@ -175,29 +175,29 @@ namespace ModernView
 
             if (bmp.PixelFormat == System.Drawing.Imaging.PixelFormat.Format24bppRgb)
             {
-                System.Drawing.Imaging.BitmapData bmpData3 = bmp.LockBits(rectangle, System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
-                OpenGL.gl.TexImage2D(OpenGL.gl.TEXTURE_2D, 0, OpenGL.gl.RGB, width, height, 0, OpenGL.gl.BGR, OpenGL.gl.UNSIGNED_BYTE, bmpData3.Scan0);
-                bmp.UnlockBits(bmpData3);
+                System.Drawing.Imaging.BitmapData bmpData = bmp.LockBits(rectangle, System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                OpenGL.gl.TexImage2D(OpenGL.gl.TEXTURE_2D, 0, OpenGL.gl.RGB, width, height, 0, OpenGL.gl.BGR, OpenGL.gl.UNSIGNED_BYTE, bmpData.Scan0);
+                bmp.UnlockBits(bmpData);
             }
             else
             {
-                System.Drawing.Imaging.BitmapData bmpData3 = bmp.LockBits(rectangle, System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-                OpenGL.gl.TexImage2D(OpenGL.gl.TEXTURE_2D, 0, OpenGL.gl.RGBA, width, height, 0, OpenGL.gl.BGRA, OpenGL.gl.UNSIGNED_BYTE, bmpData3.Scan0);
-                bmp.UnlockBits(bmpData3);
+                System.Drawing.Imaging.BitmapData bmpData = bmp.LockBits(rectangle, System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                OpenGL.gl.TexImage2D(OpenGL.gl.TEXTURE_2D, 0, OpenGL.gl.RGBA, width, height, 0, OpenGL.gl.BGRA, OpenGL.gl.UNSIGNED_BYTE, bmpData.Scan0);
+                bmp.UnlockBits(bmpData);
             }
 
     
         }
 
-        protected void glTexImage2D(byte[] array, int w, int h, int channels)
+        protected void glTexImage2D(byte[] pixels, int w, int h, int channels)
         {
             if (channels == 3)
             {
-                OpenGL.gl.TexImage2D(OpenGL.gl.TEXTURE_2D, 0, OpenGL.gl.RGB, w, h, 0, OpenGL.gl.BGR, OpenGL.gl.UNSIGNED_BYTE, array);
+                OpenGL.gl.TexImage2D(OpenGL.gl.TEXTURE_2D, 0, OpenGL.gl.RGB, w, h, 0, OpenGL.gl.BGR, OpenGL.gl.UNSIGNED_BYTE, pixels);
             }
             else
             {
-                OpenGL.gl.TexImage2D(OpenGL.gl.TEXTURE_2D, 0, OpenGL.gl.RGBA, w, h, 0, OpenGL.gl.BGRA, OpenGL.gl.UNSIGNED_BYTE, array);
+                OpenGL.gl.TexImage2D(OpenGL.gl.TEXTURE_2D, 0, OpenGL.gl.RGBA, w, h, 0, OpenGL.gl.BGRA, OpenGL.gl.UNSIGNED_BYTE, pixels);
             }
         }
 

@@ -245,8 +245,8 @@ namespace ModernView
             // Otherwise the mouse position is used as it is.
             if (ScaledImage > viewSize)
             {
-                double c2 = mousePos - viewSize * 0.5;
-                viewPosAtMouse = ViewPos + c2;
+                double offsetFromCenter = mousePos - viewSize * 0.5;
+                viewPosAtMouse = ViewPos + offsetFromCenter;
             }
             else
             {
@@ -263,8 +263,8 @@ namespace ModernView
             double viewSize = ViewPort - OtherScrollbarSize();
             if (ScaledImage > viewSize)
             {
-                double c2 = mousePos - viewSize * 0.5;
-                double viewPosAtMouse = ViewPos + c2;
+                double offsetFromCenter = mousePos - viewSize * 0.5;
+                double viewPosAtMouse = ViewPos + offsetFromCenter;
                 imagePosAtMouse = viewPosAtMouse / ImageScale;
             }
             else
@@ -280,18 +280,18 @@ namespace ModernView
         /// </summary>
         public double GetMousePosAtImage(double imagePos)
         {
-            double mousePosAtMouse;
+            double mousePosAtImage;
             double imageScaled = imagePos * ImageScale;
             double viewSize = ViewPort - OtherScrollbarSize();
             if (ScaledImage > viewSize)
             {
-                mousePosAtMouse = imageScaled - ViewPos + viewSize * 0.5;
+                mousePosAtImage = imageScaled - ViewPos + viewSize * 0.5;
             }
             else
             {
-                mousePosAtMouse = imageScaled + ViewPos - ScaledImage * 0.5;
+                mousePosAtImage = imageScaled + ViewPos - ScaledImage * 0.5;
             }
-            return mousePosAtMouse;
+            return mousePosAtImage;
         }
         public EnumZoomMode ViewPosMode
         {
@@ -434,19 +434,19 @@ namespace ModernView
         /// </summary>
         public void ScaleTransGL(int rotateAngle, int invert, out double scale, out double trans)
         {
-            double scaledImage;
+            double half;
             double otherScrollbarSize = OtherScrollbarSize();
             double viewSize = ViewPort - otherScrollbarSize;
             if (ScaledImage > viewSize)
             {// scroll
-                scaledImage = ScaledImage * 0.5;
+                half = ScaledImage * 0.5;
                 double t1 = -otherScrollbarSize * 0.5 * invert;
-                trans = (-ViewPos + scaledImage) * invert + t1;
+                trans = (-ViewPos + half) * invert + t1;
             }
             else
             {// no scroll
-                scaledImage = ViewPort * 0.5;
-                trans = (ViewPos - scaledImage) * invert;
+                half = ViewPort * 0.5;
+                trans = (ViewPos - half) * invert;
             }
             rotateAngle %= 360;
             if (rotateAngle == 90 || rotateAngle == 270)
@@ -466,20 +466,20 @@ namespace ModernView
                 myScaledImage = OtherViewCore.ViewPort * scale;
             else
                 myScaledImage = ViewPort * scale;
-            double viewPort;
+            double half;
 
             double viewSize = ViewPort - OtherScrollbarSize();
             if (myScaledImage > viewSize)
             {// scroll
-                viewPort = myScaledImage * 0.5;
+                half = myScaledImage * 0.5;
                 double t1 = -OtherScrollbarSize() * 0.5 * invert;
                 // Solves trans = (-ViewPos + half) * invert + t1 for ViewPos.
-                myViewPos = ((trans - t1) * invert - viewPort) * -1;
+                myViewPos = ((trans - t1) * invert - half) * -1;
             }
             else
             {// no scroll
-                viewPort = ViewPort * 0.5;
-                myViewPos = trans * invert + viewPort;
+                half = ViewPort * 0.5;
+                myViewPos = trans * invert + half;
             }
         }
     }

@@ -280,8 +280,8 @@ namespace ModernView
 
               // 1 is added as its own stop only if both fits differ from 1 by more than 0.2
               // percent of the fit-in zoom; at a fit-in of 0.5 that is 0.001.
-              double percent001 = fitInZoom * 0.002;
-              bool isTrueZoom = (Math.Abs(fitToZoom - 1) >  percent001 && Math.Abs(fitInZoom - 1) >  percent001);
+              double tolerance = fitInZoom * 0.002;
+              bool isTrueZoom = (Math.Abs(fitToZoom - 1) >  tolerance && Math.Abs(fitInZoom - 1) >  tolerance);
 
 
               if (fitInValid)
