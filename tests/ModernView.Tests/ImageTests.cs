@@ -105,7 +105,7 @@ namespace ModernView.Tests
 
 
 
-        // ---- Job 6: view an image ----
+        // ---- view an image ----
 
         [Fact]
         public void EachFormatIsShownThroughItsDecoder()
@@ -254,7 +254,7 @@ namespace ModernView.Tests
                 Assert.Equal(tile[i % img.channels], tile[i]);
         }
 
-        // ---- Job 8: multi-frame images ----
+        // ---- multi-frame images ----
 
         [Fact]
         public void MultiPageTiffStepsPagesBothWays()
@@ -300,7 +300,7 @@ namespace ModernView.Tests
             });
         }
 
-        // ---- Job 11: rotate ----
+        // ---- rotate ----
 
         [Fact]
         public void RotateByToolbarAndKeys()
@@ -363,7 +363,7 @@ namespace ModernView.Tests
             Assert.Equal(90, off.RotationAngle);
         }
 
-        // ---- Job 14: metadata panel ----
+        // ---- metadata panel ----
 
         [Fact]
         public void MetadataPanelShowsExifOfTheCurrentImage()
@@ -399,7 +399,7 @@ namespace ModernView.Tests
             });
         }
 
-        // ---- Job 20: preloading and reload ----
+        // ---- preloading and reload ----
 
         [Fact]
         public void NextFileIsPreloadedInTheBackground()
