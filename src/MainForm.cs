@@ -1866,7 +1866,7 @@ namespace ModernView
                     bool preferDescription = fileBmpTex.exifInfo.Title == null;
                     if ((fileBmpTex.exifInfo.ImageDescription != null) && (fileBmpTex.exifInfo.Title != null))
                         preferDescription = fileBmpTex.exifInfo.ImageDescription.Length > fileBmpTex.exifInfo.Title.Length;
-                    if ((fileBmpTex.exifInfo.ImageDescription != null) && (preferDescription != false))
+                    if ((fileBmpTex.exifInfo.ImageDescription != null) && preferDescription)
                         this.messageInfoText = fileBmpTex.exifInfo.ImageDescription;
                     else if (fileBmpTex.exifInfo.Title != null)
                         this.messageInfoText = fileBmpTex.exifInfo.Title;
